@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace ByteDance.Union
+{
+    /// <summary>
+    /// A load gives either a code and message or an ad list.
+    /// </summary>
+    public interface IDrawFeedAdListener
+    {
+        void OnError(int code, string message);
+
+        void OnDrawFeedAdLoad(IList<DrawFeedAd> ads);
+    }
+}

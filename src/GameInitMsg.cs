@@ -1,0 +1,6 @@
+using UnityEngine;
+public class GameInitMsg : Simple_Msg
+{
+    public NotifyViewType notifyView;
+
+}

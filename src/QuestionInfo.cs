@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class QuestionInfo
+{
+    public int id;
+    public string name;//名称
+}

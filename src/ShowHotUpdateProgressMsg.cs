@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShowHotUpdateProgressMsg : Simple_Msg
+{
+    public double progress;
+
+}

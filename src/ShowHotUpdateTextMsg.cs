@@ -1,0 +1,4 @@
+public class ShowHotUpdateTextMsg : Simple_Msg
+{
+    public string content;
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class ToggleStateEvent : UnityEvent<int> { }
