@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CoreFramework;
-using Utils;
+using static Utils;
 public class Anim_UsePropTip : UIView
 {
 	public Image handImg;

@@ -1,4 +1,5 @@
 using LitJson;
+using LuaFramework;
 
 /// <summary>
 /// Each state is its own bit (2 through 64), so states can be ORed together and tested with
@@ -230,6 +231,7 @@ public enum MESSAGE_TYPE
 	HARVEST_PET = 35,
 	GET_PET_DETAILS = 36,
 	HEARTBEAT = 37,
+	RECONNECT = 38,
 }
 
 /// <summary>

@@ -74,6 +74,7 @@ public partial class CameraManager : MonoSingleton<CameraManager> {
         EasyTouch.On_PinchIn += OnPinchIn;
         EasyTouch.On_PinchOut += OnPinchOut;
         EasyTouch.On_SwipeEnd += MoveCamEnd;
+        EasyTouch.On_PinchEnd += OnPinchEnd;
         othographicSize = OTHOGRAPHIC_SIZE_DEFAULT;
         Debuger.LogFormat("defaultWidth:{0} defaultHeight:{1} othographic:{2} SCREEN_RATIO:{3}  spriteHeight:{4}", SCREEN_WIDTH, SCREEN_HEIGHT, othographicSize, SCREEN_RATIO,BG_SPRITE_WIDTH/SCREEN_RATIO);
     }
@@ -82,6 +83,7 @@ public partial class CameraManager : MonoSingleton<CameraManager> {
         EasyTouch.On_PinchIn -= OnPinchIn;
         EasyTouch.On_PinchOut -= OnPinchOut;
         EasyTouch.On_SwipeEnd -= MoveCamEnd;
+        EasyTouch.On_PinchEnd -= OnPinchEnd;
     }
 
     /// <summary>
@@ -250,6 +252,18 @@ public partial class CameraManager : MonoSingleton<CameraManager> {
 
         currPos = new Vector3(targetX, targetY, -10);
 
+    }
+
+    /// <summary>
+    /// Pans against the swipe (the scene follows the finger), in world units at the current size,
+    /// only when the view stays inside the bounds.
+    /// </summary>
+    private void MoveCam(Gesture gesture) {
+        IsMoveCamera = true;
+        Vector2 delta = gesture.deltaPosition * (-othographicSize / (SCREEN_HEIGHT / 2));
+        if (CheckCamInCanvase(delta)) {
+            currPos = new Vector3(currPos.x + delta.x, currPos.y + delta.y, currPos.z);
+        }
     }
 
     private void OnDestroy() {

@@ -50,7 +50,7 @@ public class EndView : UIViewController {
 
         btn.transform.DOLocalMoveX(372, 0.5f);
 
-        MonoSingleton<SdkDouYinManager>.Instance.ShowNativeNannerAd();
+        MonoSingleton<SdkDouYinManager>.Instance.ShowNativeNannerAd(null);
         base.Show();
     }
     void BtnClick()

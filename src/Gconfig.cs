@@ -31,7 +31,8 @@ public class Gconfig{
     /// <summary>
     /// Lazily parses the "config" resource on first access and fills the shared table. Entries 0
     /// and 1 keep their value as is; every later value gets the server base prefixed, so order in
-    /// the array matters. A duplicate key makes Hashtable.Add throw.
+    /// the array matters; the base is the "server" entry when an earlier entry names it. A duplicate
+    /// key makes Hashtable.Add throw.
     /// </summary>
     public static Hashtable instance
     {
@@ -51,7 +52,7 @@ public class Gconfig{
 					}
 					else
 					{
-						_hashTable.Add(_config.configsArray[i].key,"http://203.0.113.10:8080" + _config.configsArray[i].value);
+						_hashTable.Add(_config.configsArray[i].key,(_hashTable["server"] ?? "http://203.0.113.10:8080") + _config.configsArray[i].value);
 					}
 				}
 			}

@@ -14,6 +14,7 @@ public class HardwareInterfaceManager : MonoSingleton<HardwareInterfaceManager>
 	void Start()
 	{
 		_RomoteDeviceServiceArr = GetComponentsInChildren<RemoteServiceInterface>(true);
+		Init();
 	}
 
 	/// <summary>

@@ -149,7 +149,7 @@ public class MainView : CoreFramework.UIView
         UserInfo.instance.levelFailNum++;
         UserInfo.instance.Save();
         var failNum = UserInfo.instance.levelFailNum;
-        if (PlayerManager.Instance.levelState == LevelState.Common)
+        if (PlayerManager.Instance.levelState == LevelState.normal)
         {
             if (failNum >= this.levelPropertyCfgData.failed_numList[0])
             {
@@ -189,6 +189,7 @@ public class MainView : CoreFramework.UIView
             m_objItemWin = null;
         }
         m_objItemWin = Pool.Get(itemWinName,tran_win).GetComponent<ItemWin>();
+        m_objItemWin.Init();
     }
 
     public void SuccessCall()
@@ -224,7 +225,7 @@ public class MainView : CoreFramework.UIView
     {
         UserInfo.instance.levelFailNum = 0;
         PlayerManager.Instance.resultInfo = ResultInfo.succful;
-        if (PlayerManager.Instance.levelState == LevelState.Common)
+        if (PlayerManager.Instance.levelState == LevelState.normal)
         {
             this.SaveChap();
         }else if (PlayerManager.Instance.levelState == LevelState.stimulateBack)

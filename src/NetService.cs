@@ -74,6 +74,7 @@ public class NetService : RemoteServiceInterface
     {
         base.Init();
         InitConfig();
+        RegisterAllHandler();
         MonoHelper.Instance.StartCoroutine(SendInitComplete());
     }
 

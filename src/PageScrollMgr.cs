@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using UnityEngine.Events;
-using Utils;
+using static Utils;
 
 public class PageScrollMgr : UIViewController
 {

@@ -155,7 +155,7 @@ public class PotView : UIViewControllerWithCloseBtn
         potModel = item . model ;
         txt_name . text = item . model . cfg . name ;
 
-        if ( potModel . state == EPotState . locked )
+        if ( potModel . state == EPotState . Lock )
         {
             txt_unlock . gameObject . SetActive ( true ) ;
             btn_video . gameObject . SetActive ( false ) ;

@@ -1,5 +1,5 @@
 using LuaFramework;
-using Utils;
+using static Utils;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -42,7 +42,7 @@ public class SelectView : UIViewController
     /// </summary>
     private void Show ( ShowSelectViewMsg msg )
     {
-        if ( PlayerManager . Instance . resultInfo == ResultInfo . successful )
+        if ( PlayerManager . Instance . resultInfo == ResultInfo . succful )
         {
             InitView () ;
             SuccfulView () ;

@@ -1,14 +1,9 @@
 using UnityEngine;
 using CoreFramework;
-using Utils;
+using static Utils;
 using System.Collections.Generic;
 using LitJson;
 
-public enum TOAST_TYPE
-{
-    common,
-    blueReminder //蓝色提醒
-}
 public class ToastManager : UIViewSingleton<ToastManager>
 {
     public GameObject landscapePrefab;

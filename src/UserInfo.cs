@@ -4,7 +4,7 @@ using CoreFramework;
 using Configs;
 using UnityEngine;
 using LitJson;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// Player progress and owned pots, stored as JSON in PlayerPrefs under "UserInfo".

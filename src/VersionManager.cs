@@ -308,6 +308,20 @@ public class VersionManager : UIViewController
 		downloadProgressBar.value = value;
 	}
 
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+		AddListener<ShowHotUpdateTextMsg>(OnShowHotUpdateMsg);
+		AddListener<ShowHotUpdateProgressMsg>(OnShowHotUpdateProgressMsg);
+	}
+
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+		RemoveListener<ShowHotUpdateTextMsg>(OnShowHotUpdateMsg);
+		RemoveListener<ShowHotUpdateProgressMsg>(OnShowHotUpdateProgressMsg);
+	}
+
 	void Update()
 	{
 		// The speed text updates only while a transfer is partly done, so it freezes at 0 and at
