@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Object pool by prefab name: Get takes a recycled copy or instantiates the prefab of that name from
-/// Resources; Recycle deactivates an object and keeps it under the pool for the next Get.
+/// Resources; Recycle deactivates an object and keeps it under the pool for the next Get, unless it
+/// lost a part of its prefab (a child taken out, like the hand's released pork): that one is destroyed.
 /// </summary>
 public class Pool : MonoBehaviour
 {
@@ -55,6 +56,12 @@ public class Pool : MonoBehaviour
         }
         if (stack.Contains(go))
         {
+            return;
+        }
+        GameObject prefab = (GameObject)Resources.Load(go.name, typeof(GameObject));
+        if (prefab != null && prefab.transform.childCount > go.transform.childCount)
+        {
+            Destroy(go);
             return;
         }
         go.SetActive(false);

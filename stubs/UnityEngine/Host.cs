@@ -192,8 +192,12 @@ namespace UnityEngine
         public static void BeginBuild() { suspend++; }
         public static void EndBuild()
         {
-            if (--suspend > 0) return;
-            foreach (var g in AllObjects())
+            if (--suspend == 0) Wake(AllObjects());
+        }
+
+        static void Wake(List<GameObject> objects)
+        {
+            foreach (var g in objects)
                 if (g.activeInHierarchy)
                     foreach (var mb in g.components.OfType<MonoBehaviour>().ToList()) Activate(mb);
         }
@@ -209,14 +213,14 @@ namespace UnityEngine
                 CopyFields(original, copy, new Dictionary<Object, Object>());
                 return copy;
             }
-            BeginBuild();
+            suspend++;
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(src, map);
             foreach (var pair in map.ToList())
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
             clone.name = src.name + "(Clone)";
             if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
-            EndBuild();
+            if (--suspend == 0) Wake(Tree(clone));
             return map[original];
         }
 
