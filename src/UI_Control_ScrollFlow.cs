@@ -26,11 +26,12 @@ public class UI_Control_ScrollFlow : MonoBehaviour, IBeginDragHandler, IDragHand
     }
 
     /// <summary>
-    /// Takes the items under the carousel and lays them out with the first one centred.
+    /// Takes the items under the carousel (also while it is hidden) and lays them out with the first
+    /// one centred.
     /// </summary>
     public void Refresh()
     {
-        Items = new List<UI_Control_ScrollFlow_Item>(GetComponentsInChildren<UI_Control_ScrollFlow_Item>());
+        Items = new List<UI_Control_ScrollFlow_Item>(GetComponentsInChildren<UI_Control_ScrollFlow_Item>(true));
         for (int i = 0; i < Items.Count; i++)
         {
             Items[i].Init(this);

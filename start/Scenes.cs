@@ -100,7 +100,10 @@ public static class Scenes
         prompt.sprite_bg = Art("prompt_bg");
         Fill(Prefab("ToastView").AddComponent<ToastView>(), null, "content");
         Prefab("CopyView", typeof(CopyView));
-        Fill(Prefab("PotItem").AddComponent<UI_Control_ScrollFlow_Item>(), null, "content", "backBtn");
+        var potItem = Prefab("PotItem").AddComponent<UI_Control_ScrollFlow_Item>();
+        Obj("imgLock", potItem.transform, typeof(Image));
+        Obj("chapterImgTf", potItem.transform, typeof(Image));
+        Fill(potItem, null, "content", "backBtn");
 
         var hand = Prefab("Hand", typeof(SpriteRenderer)).AddComponent<AnimController>();
         hand.judgeRou = Obj("wuhuarou", hand.transform, typeof(SpriteRenderer), typeof(Rigidbody2D)).AddComponent<JudgeRou>();

@@ -82,17 +82,17 @@ namespace UnityEngine
             return AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
         }
 
-        /// <summary>An object by name, or by the last parts of its path ("PotView/btn_close").</summary>
+        /// <summary>An object by name, or by name and some of its ancestors' names in order ("PotView/btn_close").</summary>
         public static GameObject Find(string path, bool activeOnly = true)
         {
             string[] parts = path.Split('/');
             return AllObjects().FirstOrDefault(g =>
             {
                 if (g.name != parts[parts.Length - 1] || (activeOnly && !g.activeInHierarchy)) return false;
-                Transform t = g.transform.parent;
-                for (int i = parts.Length - 2; i >= 0; i--, t = t.parent)
-                    if (t == null || t.name != parts[i]) return false;
-                return true;
+                int i = parts.Length - 2;
+                for (Transform t = g.transform.parent; t != null && i >= 0; t = t.parent)
+                    if (t.name == parts[i]) i--;
+                return i < 0;
             });
         }
         #endregion
