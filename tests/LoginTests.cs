@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class LoginTests
@@ -12,7 +13,25 @@ public class LoginTests
         Assert.DoesNotContain("userLoginBtn", screen);
         Assert.Contains("txt_title1 \"第1关\"", screen);
         Assert.Contains("txt_name \"五花肉第1道\"", screen);
-        Assert.NotNull(UnityEngine.GameObject.Find("level_1_1"));
-        Assert.NotNull(UnityEngine.GameObject.Find("pot_1"));
+        Assert.NotNull(GameObject.Find("level_1_1"));
+        Assert.Equal("PlayerManager", GameObject.Find("pot_1").transform.parent.parent.name);
+
+        Play.Do("quit");
+        Play.Start(fresh: false);
+        Assert.Contains("userName input \"13800000001\"", Play.Screen);
+    }
+
+    [Fact]
+    public void RefusalsShowTheirToasts()
+    {
+        Play.Start();
+        Play.Do("click userLoginBtn", "wait 0.1");
+        Assert.Contains("mTitle \"账号不可为空\"", Play.Screen);
+        Play.Do("wait 3", "type userName 13800000001", "type passWord abc", "click userLoginBtn", "wait 0.1");
+        Assert.Contains("mTitle \"密码不得少于6位字符\"", Play.Screen);
+        Play.Do("wait 3");
+        Play.LogIn("13700000000", "pork123");
+        Assert.Contains("mTitle \"账号不存在\"", Play.Screen);
+        Assert.Contains("userLoginBtn", Play.Screen);
     }
 }

@@ -70,3 +70,17 @@ public static class Play
     public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
     public static string Screen { get { return Do("dump"); } }
 }
+
+public static class Profile
+{
+    /// <summary>Starts the game with saved progress: changes made to UserInfo, saved, then a restart.</summary>
+    public static void Saved(System.Action<UserInfo> change)
+    {
+        Play.Start();
+        change(UserInfo.instance);
+        UserInfo.instance.Save();
+        Play.Do("quit");
+        Play.Start(fresh: false);
+        Play.LogIn();
+    }
+}
