@@ -64,8 +64,14 @@ public class GameServer
 
     string Login(string json)
     {
-        var login = JsonDocument.Parse(json).RootElement;
-        string phone = login.GetProperty("phone").GetString(), pwd = login.GetProperty("pwd").GetString();
+        string phone, pwd;
+        try
+        {
+            var login = JsonDocument.Parse(json).RootElement;
+            phone = login.GetProperty("phone").GetString();
+            pwd = login.GetProperty("pwd").GetString();
+        }
+        catch (Exception) { return Reply(400, "参数错误", null); }
         var accounts = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataDir, "accounts.json"))).RootElement;
         var account = accounts.EnumerateArray().FirstOrDefault(a => a.GetProperty("phone").GetString() == phone);
         if (account.ValueKind == JsonValueKind.Undefined) return Reply(401, "账号不存在", null);
