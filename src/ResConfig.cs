@@ -1,9 +1,9 @@
 /// <summary>
-/// Resource folders that Resourcer searches, each ending with its separator.
+/// Resource folders that Resourcer searches, each ending with its separator ("" is the top).
 /// </summary>
 public static class ResConfig
 {
-    public static readonly string[] RESDIR = { "UI/", "AUDIO/", "Prefabs/" };
+    public static readonly string[] RESDIR = { "", "UI/", "AUDIO/" };
 }
 
 /// <summary>
