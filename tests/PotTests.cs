@@ -63,7 +63,12 @@ public class PotTests
     public void AVideoUnlocksAPotAndEquippingItSwapsThePan()
     {
         ShopProfile();
+        SdkDouYinManager.Instance.isOpenSdk = true;
         Play.Do("click btn_shop", "drag scrollFlow -300", "click btn_video");
+        Assert.Equal(EPotState.VideoBuy, Pot(2).state);
+        Assert.Contains("mTitle \"" + SdkDouYinBase.NoAdMessage + "\"", Play.Screen);
+        SdkDouYinManager.Instance.isOpenSdk = false;
+        Play.Do("click btn_video");
         Assert.Equal(EPotState.Have, Pot(2).state);
         Assert.Contains("{\"id\":2,\"state\":3", PlayerPrefs.GetString("UserInfo"));
         Assert.Contains("btn_equip [button]", Play.Screen);

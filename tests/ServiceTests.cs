@@ -158,4 +158,29 @@ public class ServiceTests
         Assert.Null(config);
         Assert.Equal(0, Play.Log.Count(l => l.StartsWith("NullReference")));
     }
+
+    [Fact]
+    public void TheEntrySceneReportsTheUpdateAndShowsItsPrompts()
+    {
+        Play.Start();
+        Host.Reset();
+        Host.LoadSceneNow("entry");
+        Play.Do("wait 0.06");
+        Assert.Contains("detailTxt \"正在检查资源...\"", Play.Screen);
+        var version = GameObject.Find("VersionManager");
+        version.GetComponent<VersionManager>().StartCoroutine("CheckAndroidPermission");
+        Assert.True(Play.Logged("needn't check permission"));
+        version.SendMessage("permissionRequestCallback", "PERMISSION_GRANTED");
+
+        bool ok = false;
+        EntryPromptManager.Instance.Show("下载完成，点击确定进行安装！", () => ok = true, null, 60, TextAnchor.MiddleCenter);
+        Assert.True(EntryPromptManager.Instance.isShow);
+        Assert.Contains("mTitle \"下载完成，点击确定进行安装！\"", Play.Screen);
+        Assert.DoesNotContain("mButtonOK", Play.Screen);
+        Play.Do("wait 59.9");
+        Assert.False(ok);
+        Play.Do("wait 0.2");
+        Assert.True(ok);
+        Assert.False(EntryPromptManager.Instance.isShow);
+    }
 }
