@@ -168,6 +168,7 @@ public class ServiceTests
         Play.Do("wait 0.06");
         Assert.Contains("detailTxt \"正在检查资源...\"", Play.Screen);
         var version = GameObject.Find("VersionManager");
+        version.GetComponent<VersionManager>().hotManager.SetActive(false);
         version.GetComponent<VersionManager>().StartCoroutine("CheckAndroidPermission");
         Assert.True(Play.Logged("needn't check permission"));
         version.SendMessage("permissionRequestCallback", "PERMISSION_GRANTED");
