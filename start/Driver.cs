@@ -75,7 +75,8 @@ public static class Driver
                 Host.Run(Number(words[1]));
                 return null;
             case "collide":
-                var contact = new Collision2D(target);
+                JudgeRou pork = UnityEngine.Object.FindObjectOfType<JudgeRou>();
+                var contact = new Collision2D(pork != null ? pork.gameObject : target);
                 target.SendMessage("OnCollisionEnter2D", contact, SendMessageOptions.DontRequireReceiver);
                 Action stay = () => { if (target.activeInHierarchy) target.SendMessage("OnCollisionStay2D", contact, SendMessageOptions.DontRequireReceiver); };
                 Host.fixedHooks.Add(stay);

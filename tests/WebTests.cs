@@ -52,6 +52,12 @@ public class WebTests
         Assert.Equal("参数错误", Run((s, f) => web.RequestWWWFrom(Url("LoginGame"), form, s, f, false)).error);
         Assert.Equal("接口不存在", Run((s, f) => web.RequestWWWForm(Play.Server + "/nothing", null, s, f, false, WebType.GET)).error);
 
+        var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        silent.Start();
+        web.timeout = 1;
+        Assert.Equal("网络请求超时", Run((s, f) => web.Request("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/", "{}", s, f, false)).error);
+        silent.Stop();
+
         web.LoginGame("13700000000", "pork123");
         Play.Do("wait 0.1");
         Assert.Contains("mTitle \"账号不存在\"", Play.Screen);

@@ -61,7 +61,8 @@ namespace UnityEngine
     {
         public Vector2 point, normal;
     }
-    /// <summary>A contact that the driver reports: the other object, touching at its position.</summary>
+    /// <summary>A contact that the driver reports: the other object (the pork, the game's only thrown
+    /// body), touching at its position.</summary>
     public class Collision2D
     {
         public GameObject gameObject;
