@@ -36,8 +36,9 @@ public class ComponentTests
         list.ResetSize();
         Assert.Equal(360, ((RectTransform)list.transform).sizeDelta.x);
         Assert.Same(list.GetItem(0), list.GetSelectItem());
-        Play.Do("click list/item(Clone)");
-        Assert.Same(list.GetItem(0), list.GetSelectItem());
+        list.GetItem(1).name = "second";
+        Play.Do("click list/second");
+        Assert.Same(list.GetItem(1), list.GetSelectItem());
         list.GetItem(2).OnClickItem(null);
         Assert.Equal("third", list.GetSeletData());
         list.InitFootPage();

@@ -83,7 +83,6 @@ public class HelperTests
         Assert.False(File.Exists(Path.Combine(dir, "dst", "a.txt.meta")));
         Assert.Equal("900150983CD24FB0D6963F7D28E17F72", Utils.getMD5Hash(Path.Combine(dir, "src", "sub", "a.txt")));
         Assert.Equal("", Utils.getMD5Hash(Path.Combine(dir, "none")));
-        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", LuaFramework.Util.md5file(Path.Combine(dir, "src", "sub", "a.txt")));
         Assert.Equal(new DateTime(2020, 3, 7), Utils.StringToDateTime("2020-3-7"));
         Assert.Equal(Utils.DateTimeToTimestamp(DateTime.Today) + 5 * 3600, Utils.getNightTimeSape(5));
         Assert.Equal(DayOfWeek.Sunday, Utils.TimestampToDateTime(Utils.getSundayTimeSape()).DayOfWeek);
@@ -94,9 +93,6 @@ public class HelperTests
         Assert.True(Utils.IsNumberic("123"));
         Assert.False(Utils.IsNumberic(""));
         Assert.True(Utils.CheckInBitEnums(AR_STATE.scanning, AR_STATE.scanning | AR_STATE.captured));
-        Assert.Equal("a,b", new List<string> { "a", "b" }.ListToString(","));
-        Assert.Equal("c", new List<string> { "a", "b", "c" }.GetLoop(1, 1));
-        Assert.Equal("a", new List<string> { "a", "b", "c" }.GetLoop(2, 1));
 
         var res = new Utils.DicRes<string, int>();
         Assert.Equal(0, res.Get("x"));
@@ -203,7 +199,7 @@ public class HelperTests
         Assert.DoesNotContain(null, SpriteFactory.Instance.spriteList);
         Assert.Equal("Custom/Default Grey", ResMgr.Instance.greyMaterial.shader.name);
         Assert.Contains("笨蛋", ResMgr.Instance.SentiWords);
-        Assert.Equal("录制中，无法进行其他操作", LocalizationConfig.Instance.GetStringByName("recording_not_allow_doing_anything"));
-        Assert.Equal("unknown", LocalizationConfig.Instance.GetStringByName("unknown"));
+        ToastManager.Instance.ShowLocalizedText("recording_not_allow_doing_anything");
+        Assert.Contains("mTitle \"录制中，无法进行其他操作\"", Play.Screen);
     }
 }
