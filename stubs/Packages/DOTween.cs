@@ -71,7 +71,6 @@ namespace DG.Tweening
             if (!withCallbacks) onComplete = null;
             Goto(true);
         }
-        public void Kill(bool complete = false) { if (complete) Complete(true); done = true; }
     }
 
     public class Tweener : Tween { }

@@ -49,10 +49,10 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1;
+        /// <summary>An impulse on a unit mass: the velocity changes by the force.</summary>
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force / mass;
+            velocity += force;
         }
     }
     public class DistanceJoint2D : Component { public Rigidbody2D connectedBody; }
@@ -113,12 +113,10 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
         public float scaleFactor = 1;
-        public RenderMode renderMode;
     }
 
     public static class RectTransformUtility
@@ -149,7 +147,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         /// <summary>There is no sound device: the clip is reported.</summary>
         public void PlayOneShot(AudioClip clip)
         {

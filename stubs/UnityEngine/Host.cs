@@ -35,7 +35,7 @@ namespace UnityEngine
         static int suspend;
         static GameObject holder;
 
-        class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
+        class InvokeEntry { public MonoBehaviour target; public string method; public float at; }
 
         public static void Log(LogType type, string message) { onLog?.Invoke(type, message); }
 
@@ -83,12 +83,12 @@ namespace UnityEngine
         }
 
         /// <summary>An object by name, or by name and some of its ancestors' names in order ("PotView/btn_close").</summary>
-        public static GameObject Find(string path, bool activeOnly = true)
+        public static GameObject Find(string path)
         {
             string[] parts = path.Split('/');
             return AllObjects().FirstOrDefault(g =>
             {
-                if (g.name != parts[parts.Length - 1] || (activeOnly && !g.activeInHierarchy)) return false;
+                if (g.name != parts[parts.Length - 1] || !g.activeInHierarchy) return false;
                 int i = parts.Length - 2;
                 for (Transform t = g.transform.parent; t != null && i >= 0; t = t.parent)
                     if (t.name == parts[i]) i--;
@@ -395,17 +395,13 @@ namespace UnityEngine
                 if (co.owner == (object)owner && match(co)) co.done = true;
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float time)
         {
-            invokes.Add(new InvokeEntry { target = mb, method = method, at = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { target = mb, method = method, at = Time.time + time });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        internal static void CancelInvoke(MonoBehaviour mb)
         {
-            invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Any(i => i.target == (object)mb && i.method == method);
+            invokes.RemoveAll(i => i.target == (object)mb);
         }
 
         static void RunInvokes()
@@ -414,7 +410,7 @@ namespace UnityEngine
             {
                 if (i.target.destroyed) { invokes.Remove(i); continue; }
                 if (Time.time + 1e-4f < i.at || !invokes.Contains(i)) continue;
-                if (i.repeat < 0) invokes.Remove(i); else i.at += i.repeat;
+                invokes.Remove(i);
                 Call(i.target, i.method);
             }
         }
@@ -510,14 +506,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-        public static float time, deltaTime, fixedDeltaTime = 0.02f, timeScale = 1;
+        public static float time, deltaTime, fixedDeltaTime = 0.02f;
         public static int frameCount;
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, Menu = 319 }
+    public enum KeyCode { None = 0, Escape = 27, A = 97, D = 100, W = 119 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
@@ -530,27 +523,19 @@ namespace UnityEngine
     /// <summary>The input the start's driver gives: the mouse button, touches and keys of this frame.</summary>
     public static class Input
     {
-        static bool mouseHeld, mouseDown, mouseUp;
-        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static bool mouseHeld;
+        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         static readonly List<Touch> touches = new List<Touch>();
         public static Vector3 mousePosition;
 
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static int touchCount { get { return touches.Count; } }
         /// <summary>An index past the touches reads as an empty touch (finger 0) instead of throwing.</summary>
         public static Touch GetTouch(int index) { return index < touches.Count ? touches[index] : default(Touch); }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
-        public static void SetMouse(bool held)
-        {
-            if (held == mouseHeld) return;
-            mouseHeld = held;
-            if (held) mouseDown = true; else mouseUp = true;
-        }
+        public static void SetMouse(bool held) { mouseHeld = held; }
         /// <summary>Sets this frame's touches; the phases after it follow on their own (Began to Stationary,
         /// Ended removed).</summary>
         public static void SetTouches(params Touch[] now) { touches.Clear(); touches.AddRange(now); }
@@ -560,9 +545,6 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            mouseDown = mouseUp = false;
-            keysUp.Clear();
-            keysUp.UnionWith(keysDown);
             keysHeld.ExceptWith(keysDown);
             keysDown.Clear();
             touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
@@ -607,8 +589,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static string identifier = "com.pork.game";
-        public static string version = "1.0.0";
-        public static bool isPlaying = true;
         public static void Quit() { Host.quitRequested = true; }
     }
 
@@ -663,8 +643,6 @@ namespace UnityEngine
             JsonElement e;
             return Prefs.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
         }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Prefs.Remove(key); }
         public static void DeleteAll() { Prefs.Clear(); }
     }
 
