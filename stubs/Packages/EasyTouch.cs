@@ -10,7 +10,7 @@ namespace HedgehogTeam.EasyTouch
         public EasyTouch.EvtType type;
         public int touchCount;
         public float deltaPinch;
-        public Vector2 position, deltaPosition, swipeVector;
+        public Vector2 position, deltaPosition;
     }
 
     public static class EasyTouch
@@ -21,7 +21,6 @@ namespace HedgehogTeam.EasyTouch
         public static event System.Action On_PinchEnd;
         /// <summary>This frame's gesture, null while no finger is down.</summary>
         public static Gesture current;
-        static Vector2 swipe;
         static bool swiping, pinching;
 
         static EasyTouch() { Host.preUpdateHooks.Add(Detect); }
@@ -49,15 +48,14 @@ namespace HedgehogTeam.EasyTouch
             if (touches.Length == 0) return;
             Touch t = touches[0];
             current = new Gesture { type = EvtType.On_TouchDown, touchCount = 1, position = t.position, deltaPosition = t.deltaPosition };
-            if (t.phase == TouchPhase.Began) { current.type = EvtType.On_TouchStart; swipe = Vector2.zero; swiping = false; }
-            else if (t.phase == TouchPhase.Moved) { current.type = EvtType.On_Swipe; swipe += t.deltaPosition; swiping = true; }
+            if (t.phase == TouchPhase.Began) { current.type = EvtType.On_TouchStart; swiping = false; }
+            else if (t.phase == TouchPhase.Moved) { current.type = EvtType.On_Swipe; swiping = true; }
             else if (t.phase == TouchPhase.Ended)
             {
                 current.type = swiping ? EvtType.On_SwipeEnd : EvtType.On_TouchUp;
                 if (swiping && On_SwipeEnd != null) On_SwipeEnd(current);
                 swiping = false;
             }
-            current.swipeVector = swipe;
         }
     }
 }

@@ -23,7 +23,6 @@ namespace LuaFramework
 
     public static class AppConst
     {
-        public const string AppName = "PorkGame";
     }
 
     public static class Util

@@ -18,8 +18,6 @@ namespace LuaInterface
 {
     public struct Lua_Debug
     {
-        public int eventcode;
-        public int currentline;
     }
 }
 

@@ -95,7 +95,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
         /// <summary>Orthographic projection centred on the camera, the screen's height spanning twice the size.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -223,7 +223,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
         public void SetAsLastSibling()
         {
             if (_parent == null) return;

@@ -517,7 +517,6 @@ namespace UnityEngine
         public int fingerId;
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     /// <summary>The input the start's driver gives: the mouse button, touches and keys of this frame.</summary>
@@ -603,7 +602,6 @@ namespace UnityEngine
         public static void Log(object message) { Host.Log(LogType.Log, Str(message)); }
         public static void LogFormat(string format, params object[] args) { Host.Log(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Host.Log(LogType.Warning, Str(message)); }
-        public static void LogWarningFormat(string format, params object[] args) { Host.Log(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Host.Log(LogType.Error, Str(message)); }
         public static void LogErrorFormat(string format, params object[] args) { Host.Log(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception e) { Host.Log(LogType.Exception, e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
@@ -627,7 +625,6 @@ namespace UnityEngine
         static void Set(string key, object value) { Prefs[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key, string defaultValue = "")
         {
             JsonElement e;

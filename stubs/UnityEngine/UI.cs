@@ -54,7 +54,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position, delta, pressPosition;
-        public int pointerId;
         public GameObject pointerPress;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -74,7 +73,6 @@ namespace UnityEngine.EventSystems
         /// delivered to the object at once.</summary>
         public bool IsPointerOverGameObject(int pointerId) { return false; }
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
-        public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
     }
 }
 
@@ -87,7 +85,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] Material m_Material;
-        public bool raycastTarget = true;
         protected bool useLegacyMeshGeneration;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public virtual Material material { get { return m_Material; } set { m_Material = value; } }
@@ -99,7 +96,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         [SerializeField] Sprite m_Sprite;
-        public float fillAmount = 1;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) { return true; }
     }
@@ -199,7 +195,7 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public RectTransform content;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition = 1;
+        public float horizontalNormalizedPosition;
         public void OnBeginDrag(PointerEventData eventData) { }
         public void OnDrag(PointerEventData eventData)
         {
