@@ -36,7 +36,9 @@ public static class Game
         string line;
         while (!Host.quitRequested && (line = Console.ReadLine()) != null)
         {
-            string shown = Driver.Execute(line);
+            string shown;
+            try { shown = Driver.Execute(line); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { shown = "bad command: " + line; }
             if (shown != null) Console.Write(shown.EndsWith("\n") ? shown : shown + "\n");
         }
         if (!Host.quitRequested) Driver.Execute("quit");
