@@ -206,13 +206,7 @@ namespace UnityEngine
         #region instantiate and destroy
         internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                return copy;
-            }
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             suspend++;
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(src, map);
