@@ -13,7 +13,7 @@ public static class Driver
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    static T[] Handlers<T>(GameObject go) { return go.GetComponents<MonoBehaviour>().OfType<T>().ToArray(); }
+    static T[] Handlers<T>(GameObject go) { return go.GetComponents<T>(); }
 
     /// <summary>Runs a pointer or drag callback as the event system would: an exception is logged.</summary>
     static void Send(Action action)

@@ -27,7 +27,7 @@ public static class Scenes
 
     static GameObject FindChild(Transform root, string name)
     {
-        return Host.AllObjects().FirstOrDefault(g => g.name == name && g.transform.IsChildOf(root) && g.transform != root);
+        return root.GetComponentsInChildren<Transform>(true).Skip(1).FirstOrDefault(t => t.name == name)?.gameObject;
     }
 
     /// <summary>Points each unassigned GameObject or component field (public or [SerializeField], not
