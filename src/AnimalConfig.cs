@@ -1,5 +1,4 @@
 using LitJson;
-using LuaFramework;
 
 /// <summary>
 /// Each state is its own bit (2 through 64), so states can be ORed together and tested with

@@ -451,7 +451,7 @@ public static class GameTool
 
     public static bool IsClickOnUI(ref string uiName)
     {
-        // Needs at least one active touch, because GetTouch(0) is read before anything else.
+        if (Input.touchCount == 0) return false;
         bool isClickOnUI = EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
         var go = EventSystem.current.currentSelectedGameObject;
         if (isClickOnUI)

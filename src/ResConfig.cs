@@ -1,9 +1,9 @@
 /// <summary>
-/// Resource folders that Resourcer searches, each ending with its separator ("" is the top).
+/// Resource folders that Resourcer searches, each ending with its separator.
 /// </summary>
 public static class ResConfig
 {
-    public static readonly string[] RESDIR = { "", "UI/", "AUDIO/" };
+    public static readonly string[] RESDIR = { "UI/", "AUDIO/" };
 }
 
 /// <summary>

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// scale follow from v. Dragging moves every item; on release the nearest item settles in the centre
 /// and MoveEnd reports it.
 /// </summary>
-public class UI_Control_ScrollFlow : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+public class UI_Control_ScrollFlow : MonoBehaviour, IDragHandler, IEndDragHandler
 {
     public float itemWidth = 300;
     public float minScale = 0.6f;
@@ -63,10 +63,6 @@ public class UI_Control_ScrollFlow : MonoBehaviour, IBeginDragHandler, IDragHand
         {
             MoveEnd(nearest);
         }
-    }
-
-    public void OnBeginDrag(PointerEventData eventData)
-    {
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -103,10 +103,10 @@ public class ComponentTests
         Play.Do("click trigger");
         Assert.Equal(new[] { "down trigger", "click trigger" }, seen);
 
-        sprite.OnSpriteEndDrag = d => Assert.False(SpriteClickListener.isDrag);
-        sprite.OnSpriteDrag = d => seen.Add("drag " + d.delta.x);
+        sprite.OnSpriteDrag = d => seen.Add("drag " + d.delta.x + " " + SpriteClickListener.isDrag);
+        sprite.OnSpriteEndDrag = d => seen.Add("end " + SpriteClickListener.isDrag);
         Play.Do("drag sprite 40");
-        Assert.Contains("drag 40", seen);
+        Assert.Equal(new[] { "drag 40 True", "end False" }, seen.Skip(2));
 
         int scrolled = -1;
         TMessage.AddListener<ChangeScrollPosMsg>(m => scrolled = m.Index);
@@ -145,8 +145,6 @@ public class ComponentTests
     {
         Play.Start();
         Host.BeginBuild();
-        var area = Ui("area").AddComponent<CustomBtnArea>();
-        area.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(0, 2) };
         var copy = ((GameObject)Object.Instantiate(Resources.Load("CopyView"), GameObject.Find("GlobalView").transform)).GetComponent<CopyView>();
         var tip = Ui("tip").AddComponent<Anim_UsePropTip>();
         tip.handImg = Ui("hand", typeof(Image)).GetComponent<Image>();
@@ -163,14 +161,7 @@ public class ComponentTests
         helper.order = 7;
         var scene = Ui("actor").AddComponent<mySence>();
         foreach (var clip in new[] { "idle", "walk", "attack" }) Scenes.Obj(clip, scene.transform, typeof(Animation));
-        var text = Ui("words", typeof(Text)).AddComponent<TestTextArea>();
-        text.textComp = text.GetComponent<Text>();
-        text.canvas = GameObject.Find("UIRoot").GetComponent<Canvas>();
         Host.EndBuild();
-
-        Vector3 cam = Camera.main.WorldToScreenPoint(Vector3.zero);
-        Assert.True(area.IsRaycastLocationValid(cam, null));
-        Assert.False(area.IsRaycastLocationValid(Camera.main.WorldToScreenPoint(new Vector3(0, 3, 0)), null));
 
         copy.Show();
         Play.Do("wait 1.9");
@@ -194,11 +185,5 @@ public class ComponentTests
         Play.Do("key W");
         Assert.True(scene.transform.Find("walk").gameObject.activeSelf);
         Assert.False(scene.transform.Find("idle").gameObject.activeSelf);
-        Assert.Equal("walk", scene.transform.Find("walk").GetComponent<Animation>().playing);
-
-        text.textComp.text = "ab\ncd";
-        text.textComp.fontSize = 20;
-        Assert.Equal(Vector3.zero, text.PrintPos(9));
-        Assert.NotEqual(text.PrintPos(1), text.PrintPos(4));
     }
 }

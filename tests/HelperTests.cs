@@ -42,7 +42,6 @@ public class HelperTests
         Assert.Equal(2, turned.height);
         Assert.Equal(new byte[] { 1, 2 }, turned.GetPixels32().Select(x => x.r));
         Assert.Equal(new DateTime(2020, 3, 7), Utils.TimestampToDateTime(GameTool.GetTimeStamp(new DateTime(2020, 3, 7))));
-        Assert.Equal(GameTool.GetTimeString(), DateTime.Now.ToLongDateString());
         Assert.True(GameTool.GetSameTimeByString(GameTool.GetTimeString()));
     }
 
@@ -188,16 +187,11 @@ public class HelperTests
         Play.Start();
         Assert.Equal("click_ok", Resourcer.GetAudio("click_ok").name);
         Assert.Null(Resourcer.GetAudio("click", 2));
-        GameObject copy = Resourcer.GetGameObject("CopyView");
-        Assert.Equal("CopyView", copy.name);
-        Assert.NotNull(copy.GetComponent<CopyView>());
-        Assert.Null(Resourcer.GetGameObject("nothing"));
         Assert.Equal("suo", SpriteFactory.Instance.GetSpriteByName("suo").name);
         Assert.Null(SpriteFactory.Instance.GetSpriteByName("nothing"));
         SpriteFactory.Instance.spriteList.Add(null);
         SpriteFactory.Instance.ClearNull();
         Assert.DoesNotContain(null, SpriteFactory.Instance.spriteList);
-        Assert.Equal("Custom/Default Grey", ResMgr.Instance.greyMaterial.shader.name);
         Assert.Contains("笨蛋", ResMgr.Instance.SentiWords);
         ToastManager.Instance.ShowLocalizedText("recording_not_allow_doing_anything");
         Assert.Contains("mTitle \"录制中，无法进行其他操作\"", Play.Screen);

@@ -147,6 +147,7 @@ public class PlayTests
         Assert.DoesNotContain("第二条", Play.Screen);
         Play.Do("wait 2.6");
         Assert.DoesNotContain("第一条", Play.Screen);
+        Assert.False(Play.Logged("NullReferenceException"));
         ToastManager.Instance.Show("第三条");
         Play.Do("wait 0.1");
         Assert.Contains("\"第三条\"", Play.Screen);

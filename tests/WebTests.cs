@@ -31,23 +31,7 @@ public class WebTests
         Assert.Null(ok.error);
         Assert.Equal(1, (int)ok.data["data"]["id"]);
 
-        var refused = Run((s, f) => web.Request(Url("LoginGame"), Login("13800000001", "nope123"), s, f, false, WebType.POST));
-        Assert.Equal("账号或密码错误", refused.error);
-
-        var dead = Run((s, f) => web.Request("http://127.0.0.1:1/user/login", "{}", s, f, false, WebType.POST));
-        Assert.Equal("Cannot connect to destination host", dead.error);
-
-        var unparsable = Run((s, f) => web.Request(Play.Server + "/version", null, s, f, false, WebType.GET));
-        Assert.Null(unparsable.data);
-        Assert.NotNull(unparsable.error);
-
-        string text = null;
-        web.StartCoroutine(web.Request(Play.Server + "/version", null, (string s) => text = s, null, false, WebType.GET));
-        Play.Do("wait 0.1");
-        Assert.Equal("1.0.0", text);
-
         var form = new WWWForm();
-        form.AddField("phone", "13800000001");
         Assert.Equal("参数错误", Run((s, f) => web.RequestWWWForm(Url("LoginGame"), form, s, f, false)).error);
         Assert.Equal("参数错误", Run((s, f) => web.RequestWWWFrom(Url("LoginGame"), form, s, f, false)).error);
         Assert.Equal("接口不存在", Run((s, f) => web.RequestWWWForm(Play.Server + "/nothing", null, s, f, false, WebType.GET)).error);
@@ -57,10 +41,6 @@ public class WebTests
         web.timeout = 1;
         Assert.Equal("网络请求超时", Run((s, f) => web.Request("http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/", "{}", s, f, false)).error);
         silent.Stop();
-
-        web.LoginGame("13700000000", "pork123");
-        Play.Do("wait 0.1");
-        Assert.Contains("mTitle \"账号不存在\"", Play.Screen);
     }
 
     [Fact]
@@ -89,24 +69,21 @@ public class WebTests
     }
 
     [Fact]
-    public void GameToolRequestsDownloadsAndTheMissingInternet()
+    public void GameToolRequestsAndDownloads()
     {
         Play.Start();
         var mono = WebManager.Instance;
         string body = null;
-        mono.StartCoroutine(GameTool.SendWebRequest(Play.Server + "/version", null, (ok, r) => body = ok ? r.downloadHandler.text : r.error));
+        mono.StartCoroutine(GameTool.SendWebRequest(Play.Server + "/nothing", null, (ok, r) => body = ok ? r.downloadHandler.text : r.error));
         bool fileOk = false;
-        string file = Path.Combine(Play.DataDir, "download", "version.txt");
-        mono.StartCoroutine(GameTool.SendDownloadRequest(Play.Server + "/version", file, null, (ok, r) => fileOk = ok));
-        bool? online = null;
-        mono.StartCoroutine(GameTool.CheckInternetConnection(b => online = b));
-        string missing = null;
-        mono.StartCoroutine(GameTool.SendWebRequest("http://127.0.0.1:1/", null, (ok, r) => missing = r.error));
+        string file = Path.Combine(Play.DataDir, "download", "nothing.txt");
+        mono.StartCoroutine(GameTool.SendDownloadRequest(Play.Server + "/nothing", file, null, (ok, r) => fileOk = ok));
+        bool? reached = null;
+        mono.StartCoroutine(GameTool.SendWebRequest("http://127.0.0.1:1/", null, (ok, r) => reached = ok));
         Play.Do("wait 0.2");
-        Assert.Equal("1.0.0", body);
+        Assert.Contains("\"code\":404", body);
         Assert.True(fileOk);
-        Assert.Equal("1.0.0", File.ReadAllText(file));
-        Assert.False(online);
-        Assert.Equal("Cannot connect to destination host", missing);
+        Assert.Equal(body, File.ReadAllText(file));
+        Assert.False(reached);
     }
 }

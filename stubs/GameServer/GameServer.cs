@@ -28,8 +28,6 @@ public class GameServer
         listener.BeginGetContext(OnContext, null);
     }
 
-    public void Stop() { listener.Close(); }
-
     void OnContext(IAsyncResult ar)
     {
         HttpListenerContext ctx;
@@ -57,7 +55,6 @@ public class GameServer
         {
             case "/user/login": return Login(Encoding.UTF8.GetString(ms.ToArray()));
             case "/user/upload": return Upload(req, ms.ToArray());
-            case "/version": return "1.0.0";
             default: return Reply(404, "接口不存在", null);
         }
     }

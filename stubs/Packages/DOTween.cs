@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { OutQuad, InQuad }
 
     public class Tween
     {
@@ -46,16 +46,10 @@ namespace DG.Tweening
 
         float Eased(float x)
         {
-            switch (ease)
-            {
-                case Ease.Linear: return x;
-                case Ease.InQuad: return x * x;
-                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - 2 * (1 - x) * (1 - x);
-                default: return 1 - (1 - x) * (1 - x);
-            }
+            return ease == Ease.InQuad ? x * x : 1 - (1 - x) * (1 - x);
         }
 
-        void Goto(bool end)
+        internal void Goto(bool end)
         {
             if (done) return;
             if (apply == null) apply = setup();
@@ -64,21 +58,21 @@ namespace DG.Tweening
             done = true;
             if (onComplete != null) onComplete();
         }
-
-        /// <summary>Jumps to the end; the OnComplete callback runs only when asked.</summary>
-        public void Complete(bool withCallbacks = false)
-        {
-            if (!withCallbacks) onComplete = null;
-            Goto(true);
-        }
     }
 
     public class Tweener : Tween { }
 
+    /// <summary>As in DOTween, a null tween is passed over quietly.</summary>
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T OnComplete<T>(this T t, Action action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) t.ease = ease; return t; }
+        public static T OnComplete<T>(this T t, Action action) where T : Tween { if (t != null) t.onComplete = action; return t; }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>Jumps to the end and runs OnComplete; as in DOTween, withCallbacks matters only to sequences.</summary>
+        public static void Complete(this Tween t, bool withCallbacks) { if (t != null) t.Goto(true); }
     }
 
     public static class DOTween

@@ -1,6 +1,5 @@
 // Stand-in for EasyTouch (HedgehogTeam.EasyTouch) and EasyTouch Controls' ETCInput: works out pinch
 // and swipe gestures from the touches Input reports each frame.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace HedgehogTeam.EasyTouch
@@ -15,7 +14,7 @@ namespace HedgehogTeam.EasyTouch
 
     public static class EasyTouch
     {
-        public enum EvtType { None, On_TouchStart, On_TouchDown, On_TouchUp, On_Swipe, On_SwipeEnd, On_Pinch, On_PinchIn, On_PinchOut }
+        public enum EvtType { On_TouchStart, On_TouchDown, On_TouchUp, On_Swipe, On_SwipeEnd, On_Pinch, On_PinchIn, On_PinchOut }
         public delegate void GestureHandler(Gesture gesture);
         public static event GestureHandler On_PinchIn, On_PinchOut, On_SwipeEnd;
         public static event System.Action On_PinchEnd;
@@ -62,6 +61,5 @@ namespace HedgehogTeam.EasyTouch
 
 public static class ETCInput
 {
-    static readonly Dictionary<string, Transform> axes = new Dictionary<string, Transform>();
-    public static void SetAxisDirecTransform(string axisName, Transform transform) { axes[axisName] = transform; }
+    public static void SetAxisDirecTransform(string axisName, Transform transform) { }
 }

@@ -13,12 +13,6 @@ using LuaFramework;
 
 namespace LuaFramework
 {
-    public interface IMessage
-    {
-        string Name { get; }
-        object Body { get; set; }
-    }
-
     public class Controller { }
 
     public static class AppConst
@@ -86,6 +80,8 @@ namespace LuaFramework
         }
     }
 }
+
+public interface IMessage { }
 
 public class AppFacade
 {

@@ -13,15 +13,14 @@ namespace UnityEngine
     {
         readonly byte[] data;
         public TextAsset(byte[] bytes) { data = bytes; }
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
         public byte[] bytes { get { return data; } }
         public string text { get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
         public override string ToString() { return text; }
     }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum RenderTextureFormat { ARGB32 = 0 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Point }
 
     public class Texture : Object
     {
@@ -156,7 +155,7 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { Debug.Log("AndroidJavaObject stand-in: new " + className); }
         public void Call(string method, params object[] args) { Debug.Log("AndroidJavaObject stand-in: " + method); }
@@ -165,7 +164,6 @@ namespace UnityEngine
         public void CallStatic(string method, params object[] args) { Call(method, args); }
         public T GetStatic<T>(string field) { return Default<T>(); }
         public IntPtr GetRawObject() { return IntPtr.Zero; }
-        public void Dispose() { }
         /// <summary>Objects answer with another stand-in object, strings with an empty one.</summary>
         static T Default<T>()
         {

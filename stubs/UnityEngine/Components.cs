@@ -6,15 +6,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter = 4, LowerCenter = 7 }
     public enum ForceMode2D { Force, Impulse }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public Material material;
     }
     public class SpriteRenderer : Renderer
     {
@@ -26,26 +24,12 @@ namespace UnityEngine
     public class MeshFilter : Component { public Mesh sharedMesh; }
 
     public class Collider : Component { public bool enabled = true; }
+    /// <summary>2D physics is not simulated: no point overlaps a collider.</summary>
     public class Collider2D : Component
     {
-        public bool enabled = true;
-        public virtual bool OverlapPoint(Vector2 point) { return false; }
+        public bool OverlapPoint(Vector2 point) { return false; }
     }
-    public class PolygonCollider2D : Collider2D
-    {
-        public Vector2[] points = new Vector2[0];
-        /// <summary>Even-odd test of the world point against the polygon placed at the object's position.</summary>
-        public override bool OverlapPoint(Vector2 point)
-        {
-            Vector2 p = point - (Vector2)transform.position;
-            bool inside = false;
-            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
-                if ((points[i].y > p.y) != (points[j].y > p.y) &&
-                    p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
-                    inside = !inside;
-            return inside;
-        }
-    }
+    public class PolygonCollider2D : Collider2D { }
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -68,7 +52,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Collision2D(GameObject other) { gameObject = other; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
         public int contactCount { get { return 1; } }
         public ContactPoint2D GetContact(int index) { return new ContactPoint2D { point = transform.position, normal = Vector2.zero + new Vector2(0, 1) }; }
     }
@@ -135,10 +118,8 @@ namespace UnityEngine
     /// <summary>Clips are not played (no renderer); Play reports the clip it was asked for.</summary>
     public class Animation : Behaviour
     {
-        public string playing;
         public bool Play(string animation)
         {
-            playing = animation;
             Debug.Log("Animation " + name + " plays " + animation);
             return true;
         }

@@ -58,18 +58,10 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.sceneName = Host.DontDestroyScene;
         }
 
-        public static Object Instantiate(Object original) { return Host.Instantiate(original, null, false); }
         public static Object Instantiate(Object original, Transform parent) { return Host.Instantiate(original, parent, false); }
         public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Host.Instantiate(original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original, null, false); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Instantiate(original, parent, false); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Host.Instantiate(original, null, false);
-            Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
 
         public static T FindObjectOfType<T>() where T : Object { return Host.ActiveComponents<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return Host.ActiveComponents<T>().ToArray(); }
@@ -102,7 +94,6 @@ namespace UnityEngine
         {
             get { return m_Active && !destroyed && (transform.parent == null ? !Host.IsHolder(this) : transform.parent.gameObject.activeInHierarchy); }
         }
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(transform.root.gameObject.sceneName); } }
 
         public void SetActive(bool value)
         {
@@ -149,11 +140,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public bool CompareTag(string t) { return go.tag == t; }
@@ -229,7 +218,6 @@ namespace UnityEngine
             _parent.children.Remove(this);
             _parent.children.Add(this);
         }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -273,7 +261,6 @@ namespace UnityEngine
             return routine == null ? null : Host.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 

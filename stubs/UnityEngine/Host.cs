@@ -11,7 +11,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 
     public static class Host
     {
@@ -504,7 +504,7 @@ namespace UnityEngine
         public static int frameCount;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, A = 97, D = 100, W = 119 }
+    public enum KeyCode { Escape = 27, A = 97, D = 100, W = 119 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
@@ -523,8 +523,11 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static int touchCount { get { return touches.Count; } }
-        /// <summary>An index past the touches reads as an empty touch (finger 0) instead of throwing.</summary>
-        public static Touch GetTouch(int index) { return index < touches.Count ? touches[index] : default(Touch); }
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touches.Count) throw new ArgumentException("Index out of bounds.");
+            return touches[index];
+        }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
@@ -552,7 +555,7 @@ namespace UnityEngine
         internal static void Clear() { mouseHeld = false; keysHeld.Clear(); touches.Clear(); EndFrame(); }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, AutoRotation = 5 }
     public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
     public static class Screen
     {
@@ -670,7 +673,6 @@ namespace UnityEngine
     {
         bool done;
         public virtual bool isDone { get { return done; } set { done = value; } }
-        public float progress { get { return isDone ? 1 : 0; } }
         /// <summary>Web operations block here until their answer is in, so a request completes between
         /// two frames.</summary>
         internal virtual bool WaitDone() { return isDone; }

@@ -22,12 +22,11 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public class DownloadHandler : IDisposable
+    public class DownloadHandler
     {
         public byte[] data { get; protected set; }
         public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data); } }
         internal virtual void Receive(byte[] bytes) { data = bytes; }
-        public void Dispose() { }
     }
     public class DownloadHandlerBuffer : DownloadHandler { }
     public class DownloadHandlerFile : DownloadHandler
@@ -150,11 +149,9 @@ namespace UnityEngine
 {
     public class WWWForm
     {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         readonly List<Tuple<string, byte[], string, string>> files = new List<Tuple<string, byte[], string, string>>();
         const string Boundary = "----UnityFormBoundary7d2b";
 
-        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
             files.Add(Tuple.Create(fieldName, contents ?? new byte[0], fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
@@ -170,12 +167,9 @@ namespace UnityEngine
         {
             get
             {
-                if (files.Count == 0)
-                    return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? ""))));
+                if (files.Count == 0) return new byte[0];
                 var ms = new MemoryStream();
                 Action<string> write = s => { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); };
-                foreach (var f in fields)
-                    write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
                 foreach (var f in files)
                 {
                     write("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Item1 + "\"; filename=\"" + f.Item3 + "\"\r\nContent-Type: " + f.Item4 + "\r\n\r\n");
@@ -189,7 +183,7 @@ namespace UnityEngine
     }
 
     /// <summary>The old download class: starts at once; yielding it waits for the answer.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         readonly Networking.UnityWebRequest request;
         public WWW(string url)
@@ -211,6 +205,5 @@ namespace UnityEngine
                 return tex;
             }
         }
-        public void Dispose() { }
     }
 }
