@@ -27,10 +27,10 @@ public class EndView : UIViewController {
         btn.transform.localPosition = new Vector3(800, btn.transform.localPosition.y, 0);
         img_end.sprite = msg.sprite;
         // The index advances before use, so the first panel shows the entry after the random
-        // start. Wrapping goes to index 1.
+        // start. Wrapping goes to index 0.
         if (spriteId == sprites.Length-1)
         {
-            spriteId = 1;
+            spriteId = 0;
         }
         else
         {
@@ -40,7 +40,7 @@ public class EndView : UIViewController {
 
         if (iconId == icons.Length - 1)
         {
-            iconId = 1;
+            iconId = 0;
         }
         else
         {

@@ -156,7 +156,7 @@ public class MainView : CoreFramework.UIView
                 btn_out.transform.DOLocalMoveX(380, 1.5f);
             }
         }
-        else if (PlayerManager.Instance.levelState == LevelState.stimulateBack)
+        else if (PlayerManager.Instance.levelState == LevelState.stimulateFront)
         {
             if (failNum >= this.levelPropertyCfgData.failed_numList[0] + this.levelPropertyCfgData.failed_numList[1] + this.levelPropertyCfgData.failed_numList[2])
             {
@@ -260,7 +260,7 @@ public class MainView : CoreFramework.UIView
             UserInfo.instance.levelNum++;
         }
         UserInfo.instance.levelFailNum = 0;
-        UserInfo.instance.state = this.levelCfgData.stimulant==true?1:0;
+        UserInfo.instance.state = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == UserInfo.instance.chapterNum && info.id == UserInfo.instance.levelNum).stimulant==true?1:0;
         UserInfo.instance.Save();
     }
 

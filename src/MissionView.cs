@@ -56,6 +56,7 @@ public class MissionView : UIViewControllerWithCloseBtn
 
     void onBtnSuccess()
     {
+        PlayerManager.Instance.GetGameInitData();
         GoPotView(EPotViewType.Shop);
     }
 

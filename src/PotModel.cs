@@ -118,6 +118,7 @@ public class PotModel : Model
         int ss = UnityEngine.Random.Range(0, potList.Count);
         PotModel pot = potList[ss];
         int potId = pot.cfg.id;
+        ClearMission();
         All.ForEach(item =>
         {
 
@@ -131,9 +132,6 @@ public class PotModel : Model
         });
         Debuger.Log("解锁新锅:"+missionPot.cfg.name +"/misstime="+missionPot.missionTimeString);
 
-        // This runs after the AddPot calls above, so their Saves are skipped while a mission level
-        // is set. The unlock is written by a later Save.
-        ClearMission();
         return missionPot;
     } 
 

@@ -97,12 +97,16 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheStimulantPanelOpensAtItsFailureCountAndPassesTheAd()
+    public void TheStimulantLevelOffersThePanelAtItsFailureCountsAndTheAdLoadsItsSauce()
     {
-        Profile.Saved(u => { u.levelNum = 2; u.state = 2; });
-        Assert.NotNull(GameObject.Find("level_1_2_stimulant"));
-        for (int i = 0; i < 2; i++)
+        Play.Start();
+        Play.LogIn();
+        Throw();
+        Play.Do("collide Collider 1.2", "wait 0.5", "click EndView/btn", "wait 0.5");
+        Assert.Equal(1, UserInfo.instance.state);
+        for (int i = 1; i <= 2; i++)
         {
+            Assert.DoesNotContain("itemWin1", Play.Screen);
             Throw();
             Play.Do("invisible wuhuarou", "wait 0.1");
         }
@@ -110,9 +114,27 @@ public class PlayTests
         Assert.Contains("itemWin1/txt_title \"来一勺秘制酱汁，让五花肉更入味？\"", screen);
         Assert.Contains("itemWin1/txt_btn \"看视频加酱汁\"", screen);
         Play.Do("click btn_yes");
-        Assert.Equal(2, UserInfo.instance.state);
         Assert.Contains("\"state\":2", PlayerPrefs.GetString("UserInfo"));
-        Assert.True(Play.Logged("chapterCfgData.bg_name=bg_1"));
+        Assert.NotNull(GameObject.Find("level_1_2_stimulant"));
+        Throw();
+        Play.Do("invisible wuhuarou", "wait 1.6");
+        Assert.Equal(380, X("btn_out"), 0);
+    }
+
+    [Fact]
+    public void TheEndScreenShowsEachOfItsPicturesInTurn()
+    {
+        Play.Start();
+        Play.LogIn();
+        var shown = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 3; i++)
+        {
+            Throw();
+            Play.Do("collide Collider 1.2", "wait 0.5");
+            shown.Add(GameObject.Find("EndView/img_fr").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Play.Do("click EndView/btn", "wait 0.5");
+        }
+        Assert.Equal(new[] { "end_bg_1", "end_bg_2", "end_bg_3" }, shown.OrderBy(n => n));
     }
 
     [Fact]

@@ -113,8 +113,12 @@ public class PotTests
         Assert.Null(PotModel.missionLevelCfgData);
 
         Play.Do("click btn_success", "wait 0.6");
+        Assert.Contains("{\"id\":" + won.id + ",\"state\":" + (int)EPotState.Have, PlayerPrefs.GetString("UserInfo"));
         Assert.Contains("shopTf/scrollFlow", Play.Screen);
         Play.Do("click PotView/btn_close");
         Assert.Contains("PotView/btn_shop [button]", Play.Screen);
+        Play.Do("click PotView/btn_close", "wait 0.6", "click btn_start", "wait 1", "hold", "wait 0.2", "release", "collide Collider 1.2", "wait 0.5");
+        Assert.True(Play.Logged("UMSDKInfo FinishLevel 1"));
+        Assert.Equal(2, UserInfo.instance.levelNum);
     }
 }
