@@ -176,9 +176,6 @@ public partial class CameraManager : MonoSingleton<CameraManager> {
                 othographicSize = ortho;
                 Debuger.Log("正常");
             } else {
-                // Caps the size before the bounds checks and the shift that follows them.
-                if (ortho > 6.4f) ortho = 6.4f;
-
                 // Corner cases come first, moving the camera on both axes; horizontal shifts are
                 // scaled by the aspect ratio because the half-width is size times ratio.
                 if ((currPos.y + ortho > bounds.extents.y) && (currPos.x + ortho*SCREEN_RATIO > bounds.extents.x)) {

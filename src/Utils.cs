@@ -360,7 +360,7 @@ public static class Utils
             {
                 testfiles.AddRange(filInfo);
             }
-            GetAllFilesInDirectory(nextFolder.FullName);
+            foreach (DirectoryInfo deeper in direcInfo) testfiles.AddRange(GetAllFilesInDirectory(deeper.FullName));
         }
         return testfiles;
     }

@@ -387,8 +387,7 @@ public class WebManager : MonoSingleton<WebManager>
             webRequest.SetRequestHeader("Authorization", UserInfo.instance.token);
             webRequest.SetRequestHeader("uploader.contentType", "custom/content-type");
             yield return webRequest.SendWebRequest();
-            // On a transport error, and on any non-200 or parse failure, the spinner is never
-            // hidden here.
+            SpinView.Instance.Hide();
             if (webRequest.isNetworkError || webRequest.isHttpError)
             {
                 print(webRequest.error);
@@ -416,8 +415,6 @@ public class WebManager : MonoSingleton<WebManager>
                             {
                                 Debuger.LogFormat("response data:{0} time:{1}", dataInfo["data"].ToJson(), Time.time);
                             }
-                            // The spinner hides only on success with a callback present.
-                            SpinView.Instance.Hide();
                             successAction(dataInfo);
                         }
                     }
@@ -461,8 +458,8 @@ public class WebManager : MonoSingleton<WebManager>
         Debug.Log("phone=" + userName);
         base.StartCoroutine(MonoSingleton<WebManager>.Instance.Request(url, data.ToJson(), (JsonData baseDataInfo) =>
         {
-            // The parsed token and id stay in a local and are not stored.
             TestDataInfo info = JsonUtility.FromJson<TestDataInfo>(baseDataInfo["data"].ToJson());
+            UserInfo.instance.token = info.token;
             Debuger.Log("成功");
         }, (string message) =>
         {

@@ -77,6 +77,9 @@ public class HelperTests
         Directory.CreateDirectory(Path.Combine(dir, "src", "sub"));
         File.WriteAllText(Path.Combine(dir, "src", "sub", "a.txt"), "abc");
         File.WriteAllText(Path.Combine(dir, "src", "a.txt.meta"), "meta");
+        Directory.CreateDirectory(Path.Combine(dir, "src", "sub", "deep"));
+        File.WriteAllText(Path.Combine(dir, "src", "sub", "deep", "c.txt"), "c");
+        Assert.Equal(new[] { "a.txt", "a.txt.meta", "c.txt" }, Utils.GetAllFilesInDirectory(Path.Combine(dir, "src")).Select(f => f.Name).OrderBy(n => n));
         Utils.CopyEntireDir(Path.Combine(dir, "src"), Path.Combine(dir, "dst"));
         Assert.Equal("abc", File.ReadAllText(Path.Combine(dir, "dst", "sub", "a.txt")));
         Assert.False(File.Exists(Path.Combine(dir, "dst", "a.txt.meta")));

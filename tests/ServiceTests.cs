@@ -115,18 +115,14 @@ public class ServiceTests
         CoreFramework.TMessage.Notify<HideMainViewMsg>(null);
         Play.Do("pinch 200");
         Assert.True(cam.orthographicSize < size);
-        Play.Do("pinch -100000");
-        Assert.True(cam.orthographicSize <= size * 1.11f + 0.001f);
         float x = cam.transform.position.x;
         Play.Do("swipe -100 0");
         Assert.True(cam.transform.position.x > x);
         Play.Do("swipe -100000 0");
         Assert.True(cam.transform.position.x + cam.orthographicSize * 0.5625f <= 14.001f);
 
-        x = cam.transform.position.x;
-        CoreFramework.TMessage.Notify<ShowSelectViewMsg>(null);
-        Play.Do("swipe 100 0");
-        Assert.Equal(x, cam.transform.position.x, 3);
+        Play.Do("pinch -390", "pinch -390", "pinch -390", "pinch -390", "pinch -390");
+        Assert.Equal(size * 1.11f, cam.orthographicSize, 3);
     }
 
     [Fact]

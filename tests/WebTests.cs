@@ -51,9 +51,10 @@ public class WebTests
         var web = WebManager.Instance;
         var png = new Texture2D(4, 4).EncodeToPNG();
         Assert.Equal("登录已失效", Run((s, f) => web.RequsetTexture(Url("UpLoadTexture"), png, s, f)).error);
+        Assert.False(SpinView.Instance.isShow);
 
-        var login = Run((s, f) => web.Request(Url("LoginGame"), Login("13800000001", "pork123"), s, f, false, WebType.POST));
-        UserInfo.instance.token = login.data["data"]["token"].ToString();
+        web.LoginGame("13800000001", "pork123");
+        Play.Do("wait 0.1");
         JsonData uploaded = null;
         web.RequsetTex(Url("UpLoadTexture"), png, d => uploaded = d);
         Play.Do("wait 0.1");
