@@ -122,8 +122,8 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        [SerializeField] bool m_Interactable = true;
-        public bool IsInteractable() { return m_Interactable && IsActive(); }
+        /// <summary>Nothing in the game turns interactable off, so an active control is interactable.</summary>
+        public bool IsInteractable() { return IsActive(); }
     }
 
     public class Button : Selectable, IPointerClickHandler
