@@ -145,6 +145,8 @@ public class ComponentTests
     {
         Play.Start();
         Host.BeginBuild();
+        var area = Ui("area").AddComponent<CustomBtnArea>();
+        area.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(0, 2) };
         var copy = ((GameObject)Object.Instantiate(Resources.Load("CopyView"), GameObject.Find("GlobalView").transform)).GetComponent<CopyView>();
         var tip = Ui("tip").AddComponent<Anim_UsePropTip>();
         tip.handImg = Ui("hand", typeof(Image)).GetComponent<Image>();
@@ -161,7 +163,13 @@ public class ComponentTests
         helper.order = 7;
         var scene = Ui("actor").AddComponent<mySence>();
         foreach (var clip in new[] { "idle", "walk", "attack" }) Scenes.Obj(clip, scene.transform, typeof(Animation));
+        var text = Ui("words", typeof(Text)).AddComponent<TestTextArea>();
+        text.textComp = text.GetComponent<Text>();
+        text.canvas = GameObject.Find("UIRoot").GetComponent<Canvas>();
         Host.EndBuild();
+
+        Assert.True(area.IsRaycastLocationValid(Camera.main.WorldToScreenPoint(Vector3.zero), null));
+        Assert.False(area.IsRaycastLocationValid(Camera.main.WorldToScreenPoint(new Vector3(0, 3, 0)), null));
 
         copy.Show();
         Play.Do("wait 1.9");
@@ -185,5 +193,10 @@ public class ComponentTests
         Play.Do("key W");
         Assert.True(scene.transform.Find("walk").gameObject.activeSelf);
         Assert.False(scene.transform.Find("idle").gameObject.activeSelf);
+
+        text.textComp.text = "ab\ncd";
+        text.textComp.fontSize = 20;
+        Assert.Equal(Vector3.zero, text.PrintPos(9));
+        Assert.True(text.PrintPos(4).y < text.PrintPos(1).y);
     }
 }

@@ -24,12 +24,26 @@ namespace UnityEngine
     public class MeshFilter : Component { public Mesh sharedMesh; }
 
     public class Collider : Component { public bool enabled = true; }
-    /// <summary>2D physics is not simulated: no point overlaps a collider.</summary>
+    /// <summary>2D physics is not simulated; a polygon still answers which points lie inside it.</summary>
     public class Collider2D : Component
     {
-        public bool OverlapPoint(Vector2 point) { return false; }
+        public virtual bool OverlapPoint(Vector2 point) { return false; }
     }
-    public class PolygonCollider2D : Collider2D { }
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points = new Vector2[0];
+        /// <summary>Even-odd test of the world point against the polygon placed at the object's position.</summary>
+        public override bool OverlapPoint(Vector2 point)
+        {
+            Vector2 p = point - (Vector2)transform.position;
+            bool inside = false;
+            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
+                if ((points[i].y > p.y) != (points[j].y > p.y) &&
+                    p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
+                    inside = !inside;
+            return inside;
+        }
+    }
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;

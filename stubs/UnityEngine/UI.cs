@@ -100,15 +100,32 @@ namespace UnityEngine.UI
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) { return true; }
     }
 
-    public class TextGenerationSettings { }
+    public class TextGenerationSettings
+    {
+        public int fontSize;
+        public Vector2 extents;
+    }
 
-    /// <summary>There is no font renderer: no text is laid out, so there are no vertices.</summary>
+    /// <summary>Lays each character out as a quad of half the font size in width, one line per '\n'.</summary>
     public class TextGenerator
     {
         public readonly List<UIVertex> verts = new List<UIVertex>();
         public TextGenerator(int initialCapacity = 50) { }
         public int vertexCount { get { return verts.Count; } }
-        public bool Populate(string text, TextGenerationSettings settings) { return false; }
+        public bool Populate(string text, TextGenerationSettings settings)
+        {
+            verts.Clear();
+            float w = settings.fontSize / 2f, h = settings.fontSize;
+            int col = 0, line = 0;
+            foreach (char c in text)
+            {
+                float x = -settings.extents.x / 2 + col * w, y = settings.extents.y / 2 - line * h;
+                foreach (var corner in new[] { new Vector2(0, 0), new Vector2(w, 0), new Vector2(w, -h), new Vector2(0, -h) })
+                    verts.Add(new UIVertex { position = new Vector3(x + corner.x, y + corner.y, 0) });
+                if (c == '\n') { line++; col = 0; } else col++;
+            }
+            return true;
+        }
     }
 
     public class Text : MaskableGraphic
@@ -117,7 +134,7 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public TextGenerationSettings GetGenerationSettings(Vector2 extents) { return new TextGenerationSettings(); }
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents) { return new TextGenerationSettings { fontSize = fontSize, extents = extents }; }
     }
 
     public class Selectable : UIBehaviour
