@@ -25,15 +25,12 @@ namespace UnityEngine
 
     public class Collider : Component { public bool enabled = true; }
     /// <summary>2D physics is not simulated; a polygon still answers which points lie inside it.</summary>
-    public class Collider2D : Component
-    {
-        public virtual bool OverlapPoint(Vector2 point) { return false; }
-    }
+    public class Collider2D : Component { }
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
         /// <summary>Even-odd test of the world point against the polygon placed at the object's position.</summary>
-        public override bool OverlapPoint(Vector2 point)
+        public bool OverlapPoint(Vector2 point)
         {
             Vector2 p = point - (Vector2)transform.position;
             bool inside = false;
