@@ -46,6 +46,8 @@ public class AnimController : MonoBehaviour {
 
     void StartAnim()
     {
+        // A new release plays the frames from the first one again.
+        if (!isStarted) timeCount = 0;
         isStarted = true;
     }
 

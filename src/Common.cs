@@ -319,7 +319,7 @@ public class Common
         string jsonStr = GetPersistConfigString(configName);
         if (!string.IsNullOrEmpty(jsonStr))
         {
-            return JsonUtility.FromJson<object>(jsonStr);
+            return LitJson.JsonMapper.ToObject<Dictionary<string, object>>(jsonStr);
         }
         return null;
     }
@@ -336,19 +336,19 @@ public class Common
             jsonStr = GetResourceConfigString(GetPlatformConfigName(configName) + "_" + channel);
             if (!string.IsNullOrEmpty(jsonStr))
             {
-                return JsonUtility.FromJson<object>(jsonStr);
+                return LitJson.JsonMapper.ToObject<Dictionary<string, object>>(jsonStr);
             }
         }
         jsonStr = GetResourceConfigString(GetPlatformConfigName(configName));
         if (!string.IsNullOrEmpty(jsonStr))
         {
-            return JsonUtility.FromJson<object>(jsonStr);
+            return LitJson.JsonMapper.ToObject<Dictionary<string, object>>(jsonStr);
         }
 
         jsonStr = GetResourceConfigString(configName);
         if (!string.IsNullOrEmpty(jsonStr))
         {
-            return JsonUtility.FromJson<object>(jsonStr);
+            return LitJson.JsonMapper.ToObject<Dictionary<string, object>>(jsonStr);
         }
 
         return null;
@@ -361,7 +361,7 @@ public class Common
         AndroidJavaObject jo = new AndroidJavaClass("com.lanroro.libs.Utils").CallStatic<AndroidJavaObject>("GetAssetFile", configName, activity);
         if (jo != null)
         {
-            if (jo.GetRawObject().ToInt32() != 0)
+            if (jo.GetRawObject() != IntPtr.Zero)
             {
                 byte[] bytes = AndroidJNIHelper.ConvertFromJNIArray<byte[]>(jo.GetRawObject());
                 onDone.Invoke(Decrypt(bytes, secret));
@@ -389,7 +389,7 @@ public class Common
         {
             if (www.error == null)
             {
-                var json = JsonUtility.FromJson<Dictionary<string, object>>(www.text);
+                var json = LitJson.JsonMapper.ToObject<Dictionary<string, object>>(www.text);
                 countryCode = json["geoplugin_countryCode"] as string;
             }
         }

@@ -37,12 +37,13 @@ public class EasySerializer
     public static void SerializeObjectToFile(object serializableObject, string filePath)
     {
         SetEnvironmentVariables();
-        System.IO.Stream stream = System.IO.File.Open(filePath, System.IO.FileMode.Create);
-        BinaryFormatter binaryFormatter = new BinaryFormatter();
-        binaryFormatter.Binder = new VersionDeserializationBinder();
+        using (System.IO.Stream stream = System.IO.File.Open(filePath, System.IO.FileMode.Create))
+        {
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new VersionDeserializationBinder();
 
-        binaryFormatter.Serialize(stream, serializableObject);
-        stream.Close();
+            binaryFormatter.Serialize(stream, serializableObject);
+        }
     }
 
     public static object DeserializeObjectFromFile(string filePath)
@@ -62,11 +63,12 @@ public class EasySerializer
             Debuger.Log(e.Message);
             return null;
         }
-        BinaryFormatter binaryFormatter = new BinaryFormatter();
-        binaryFormatter.Binder = new VersionDeserializationBinder();
-        object obj2 = binaryFormatter.Deserialize(stream);
-        stream.Close();
-        return obj2;
+        using (stream)
+        {
+            BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new VersionDeserializationBinder();
+            return binaryFormatter.Deserialize(stream);
+        }
     }
 
     static void SetEnvironmentVariables()

@@ -78,8 +78,9 @@ public class EconomicText : ViewBase
 
     private void OnUserInfoChanged(string _propertyName)
     {
-        // Only events whose name equals propertyName refresh the label.
-        if (!(_propertyName.Equals(propertyName)))
+        // Only events whose name equals the label's property name, or its field name when it has
+        // no property name, refresh the label.
+        if (!(_propertyName.Equals(IsProperty() ? propertyName : fieldName)))
         {
             return;
         }

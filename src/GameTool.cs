@@ -265,7 +265,7 @@ public static class GameTool
             return true;
         else if (int.Parse(l[1]) > int.Parse(s[1]))
             return false;
-        if (int.Parse(l[2]) < int.Parse(s[2]))
+        if (l.Length > 2 && int.Parse(l[2]) < int.Parse(s[2]))
             return true;
         return false;
     }
@@ -569,8 +569,8 @@ public static class GameTool
         int height = 0;
         if (pathName.ToLower().Contains(".bmp"))
         {
-            // The first 54 bytes are skipped as the header, and the rest is loaded as raw RGB24
-            // data. Shorter files give null.
+            // The first 54 bytes are the header, whose width and height size the texture, and the
+            // rest is loaded as raw RGB24 data. Shorter files give null.
             using (FileStream fs = File.OpenRead(pathName))
             {
                 if (fs.Length < 54)
@@ -583,8 +583,8 @@ public static class GameTool
 
                 try
                 {
-                    wid = 320;
-                    height = 320;
+                    wid = BitConverter.ToInt32(head, 18);
+                    height = BitConverter.ToInt32(head, 22);
                     texture2D = new Texture2D(wid, height, TextureFormat.RGB24, false);
                     texture2D.LoadRawTextureData(data);
                 }
@@ -862,6 +862,7 @@ public static class GameTool
         nTex.ReadPixels(new Rect(0, 0, newWidth, newHeight), 0, 0);
         nTex.Apply();
         RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rt);
         return nTex;
     }
 

@@ -138,7 +138,7 @@ public class HardwareInterfaceManager : MonoSingleton<HardwareInterfaceManager>
 	}
 	/// <summary>
 	/// Backslashes become slashes first so both separators work. "a/b/c.txt" gives "c". If the last
-	/// dot comes before the last slash, the length goes negative and Substring throws.
+	/// dot comes before the last slash, the name has no extension and the path is returned.
 	/// </summary>
 	public static string getFileNameNoExFromPath(string filename)
 	{
@@ -147,7 +147,7 @@ public class HardwareInterfaceManager : MonoSingleton<HardwareInterfaceManager>
 			filename = filename.Replace("\\", "/");
 			int indexStart = filename.LastIndexOf('/');
 			int index = filename.LastIndexOf('.');
-			if ((index > -1) && (index < (filename.Length)))
+			if ((index > indexStart) && (index < (filename.Length)))
 			{
 				return filename.Substring(indexStart + 1, index - indexStart - 1);
 			}

@@ -112,7 +112,7 @@ public static class IOUtil
     }
     public static decimal ReadDemical(FileStream fs)
     {
-        return Convert.ToDecimal(Read(fs, 16));
+        return new BinaryReader(new MemoryStream(Read(fs, 16))).ReadDecimal();
     }
 
     public static string ReadString(FileStream fs, int len)
@@ -206,7 +206,7 @@ public static class IOUtil
     //复制流
     public static void CopySection(Stream input, string targetFile, int length, byte[] buffer)
     {
-        using (Stream output = File.OpenWrite(targetFile))
+        using (Stream output = File.Create(targetFile))
         {
             int bytesRead = 1;
             try

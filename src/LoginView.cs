@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using CoreFramework;
 using LitJson;
@@ -19,7 +20,24 @@ public class LoginView : CoreFramework.UIView
     {
         base.Awake();
         userName.text = PlayerPrefs.GetString("userName");
-        passWord.text = PlayerPrefs.GetString("pwd");
+        passWord.text = SavedPassWord();
+    }
+
+    /// <summary>
+    /// The saved password is kept encrypted with the game's file key, never as plain text. No entry,
+    /// or one that does not decrypt, gives an empty password.
+    /// </summary>
+    private static string SavedPassWord()
+    {
+        string saved = PlayerPrefs.GetString("pwd");
+        try
+        {
+            return saved.Length == 0 ? "" : Common.Decrypt(Convert.FromBase64String(saved), Common.secret) ?? "";
+        }
+        catch (FormatException)
+        {
+            return "";
+        }
     }
 
     private void OnUserLoginClick()
@@ -124,6 +142,7 @@ public class LoginView : CoreFramework.UIView
         else
         {
             Debuger.Log("error=" + www.error);
+            return;
         }
 
         byte[] bytes = texture.EncodeToPNG();
@@ -138,7 +157,7 @@ public class LoginView : CoreFramework.UIView
     private void onLoginSuccessfully()
     {
         PlayerPrefs.SetString("userName", userName.text);
-        PlayerPrefs.SetString("pwd", passWord.text);
+        PlayerPrefs.SetString("pwd", Convert.ToBase64String(Common.Encrypt(passWord.text, Common.secret)));
         TMessage.Notify<GameInitMsg>(null);
         TMessage.Notify<ShowMainViewMsg>(null);
         TMessage.Notify<ShowAnimalMarketViewMsg>(null);
@@ -164,7 +183,7 @@ public class LoginView : CoreFramework.UIView
     private void onFillInClick()
     {
         userName.text = PlayerPrefs.GetString("userName");
-        passWord.text = PlayerPrefs.GetString("pwd");
+        passWord.text = SavedPassWord();
     }
 
 
@@ -180,7 +199,7 @@ public class LoginView : CoreFramework.UIView
         else
         {
             userName.text = PlayerPrefs.GetString("userName");
-            passWord.text = PlayerPrefs.GetString("pwd");
+            passWord.text = SavedPassWord();
         }
         ForGetPassUIRoot.SetActive(false);
         Show();
@@ -198,7 +217,7 @@ public class LoginView : CoreFramework.UIView
             passWord.text = string.Empty;
         }
     }
-    protected override void Start()
+    protected override void OnEnable()
     {
         AddListener<ShowLoginMsg>(Show);
         AddButtonListener(userLoginBtn, OnUserLoginClick);

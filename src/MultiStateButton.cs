@@ -26,6 +26,7 @@ public class MultiStateButton : MonoBehaviour {
 
     void OnClick() {
         _Image.sprite = _StateSprites.GetLoop(_CurrentState, 1);
+        _CurrentState = (_CurrentState + 1) % _StateSprites.Count;
 		if (PlayerPrefs.GetFloat("soundOn",1)>0) {
 			Audio.PlayClickOk();
 		}
@@ -34,13 +35,13 @@ public class MultiStateButton : MonoBehaviour {
         // Setting the same state does nothing, not even the sprite. nstate must be a valid index
         // into _StateSprites.
         if (nstate != _CurrentState) {
-            _Image.sprite = _StateSprites[nstate];
-            _CurrentState = nstate;
             if (isCallEvent) {
                 // Invoking onClick also runs OnClick, which plays the click sound when soundOn >
-                // 0.
+                // 0; the state and sprite set after it are the ones asked for.
                 _Button.onClick.Invoke();
             }
+            _Image.sprite = _StateSprites[nstate];
+            _CurrentState = nstate;
         }
     }
 }

@@ -33,7 +33,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEventSystemHand
 
     /// <summary>
     /// pageCount rounds up, so 7 items at 3 per page gives 3 pages. After DeInit the map starts at
-    /// 0, and this appends k/pageCount. Four pages gives 0, 0.25, 0.5, 0.75, 1, so index k is the
+    /// 0, and this appends k/(pageCount-1). Four pages gives 0, 1/3, 2/3, 1, so index k is the
     /// position of page k.
     /// </summary>
     public void Init(bool Ischangepos = false)
@@ -46,9 +46,9 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEventSystemHand
         }
         if (itemList != null && itemList.Count != 0)
         {
-            for (float i = 1; i <= pageCount; i++)
+            for (float i = 1; i < pageCount; i++)
             {
-                pageProgressMap.Add(i / pageCount);
+                pageProgressMap.Add(i / (pageCount - 1));
 
             }
         }
@@ -99,7 +99,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEventSystemHand
     }
     /// <summary>
     /// Snaps to the map entry nearest the release position. That entry becomes both the target and
-    /// the current page.
+    /// the current page, and the animation clock restarts.
     /// </summary>
     public void OnEndDrag(PointerEventData eventData)
     {
@@ -127,6 +127,8 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEventSystemHand
 
         targetPos = pageProgressMap[tempIndex];
         currPage = tempIndex;
+        pageMoveStartTime = Time.time;
+        pageMoveProgress = 0;
 
 
         Debuger.LogFormat("endDrag, targetPos:{0} page:{1}", targetPos, currPage);
@@ -151,7 +153,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEventSystemHand
         Debug.Log("rightbtn");
         pageMoveStartTime = Time.time;
         pageMoveProgress = 0;
-        currPage = Mathf.Clamp(currPage + 1, 0, pageCount);
+        currPage = Mathf.Clamp(currPage + 1, 0, pageCount - 1);
         targetPos = pageProgressMap[currPage];
 
         Debuger.LogFormat("index:{0} targetPos:{1} pagecount:{2}", currPage, targetPos, pageCount);

@@ -61,13 +61,14 @@ public class ResMgr : MonoSingleton<ResMgr>
 
         //2048x2048 ========>2731x1280
 
-        var triiTemp = new RenderTexture(2048, 2048, 24, RenderTextureFormat.ARGB32);
+        var triiTemp = RenderTexture.GetTemporary(2048, 2048, 24, RenderTextureFormat.ARGB32);
         Graphics.Blit(tex, triiTemp);
         RenderTexture.active = triiTemp;
         // The Rect is read in render-target coordinates; 768 + 1280 = 2048, so this is the band at
         // that edge of the square, copied to the left of the output.
         destTexture.ReadPixels(new Rect(0, 768, 2048, 1280), 0, 0);
         RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(triiTemp);
 
         var rotatedTexture = GameTool.rotateTexture(tex, false);
         var triiTemp2 = RenderTexture.GetTemporary(2048, 2048, 24, RenderTextureFormat.ARGB32);

@@ -169,8 +169,8 @@ public class SelectView : UIViewController
 
     /// <summary>
     /// Opens a chapter on its level 1. An unlocked chapter shows the play button and the right
-    /// arrow. A locked chapter shows the lock icon with no arrows. If level 1 is not found, nothing
-    /// on the panel is updated.
+    /// arrow. A locked chapter shows the lock icon with no play button and no arrows. If level 1 is
+    /// not found, nothing on the panel is updated.
     /// </summary>
     private void InitchapterView ( int chapterNum )
     {
@@ -193,6 +193,7 @@ public class SelectView : UIViewController
             {
                 img_icon . gameObject . SetActive ( true ) ;
                 SetSprite ( img_icon , "suo" ) ;
+                btn_Level . gameObject . SetActive ( false ) ;
                 btn_left . gameObject . SetActive ( false ) ;
                 btn_right . gameObject . SetActive ( false ) ;
             }

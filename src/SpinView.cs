@@ -8,13 +8,14 @@ public class SpinView : UIViewSingleton < SpinView >
     public Transform maskTf ;
 
     /// <summary>
-    /// The blocking mask appears only after delayTime seconds, 1 by default. It is hidden again at
-    /// the start of each Show.
+    /// The blocking mask appears only after delayTime seconds, 1 by default, counted from the
+    /// latest Show. It is hidden again at the start of each Show.
     /// </summary>
     public void Show ( float delayTime = 1f )
     {
         base . Show () ;
 
+        StopAllCoroutines () ;
         StartCoroutine ( delayTimeShow ( delayTime ) ) ;
     }
 

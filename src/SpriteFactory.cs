@@ -105,7 +105,7 @@ public class SpriteFactory : MonoSingleton<SpriteFactory>
     
     public void Unique()
     {
-        spriteList.Distinct();
+        spriteList = spriteList.Distinct().ToList();
     }
     
     public void Search()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class StealManInfo
 {
-    private static StealManInfo _instance = null;
+    private static StealManInfo _instance = new StealManInfo();
 
     public static StealManInfo instance
     {

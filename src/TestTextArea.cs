@@ -6,7 +6,7 @@ public class TestTextArea : MonoSingleton<TestTextArea>
     public Canvas canvas;
 
     /// <summary>
-    /// Vector3.zero means past the end or no quad; a negative charIndex makes Substring throw.
+    /// Vector3.zero means past the end or no quad; a negative charIndex throws.
     /// </summary>
     public Vector3 PrintPos(int charIndex,bool isWorld=false){
         string text=textComp.text;
@@ -18,9 +18,8 @@ public class TestTextArea : MonoSingleton<TestTextArea>
         Vector2 extents=textComp.gameObject.GetComponent<RectTransform>().rect.size;
         gen.Populate(text, textComp.GetGenerationSettings(extents));
 
-        int currentLines=text.Substring(0,charIndex).Split('\n').Length-1;
-        // Four vertices per character quad, e.g. charIndex 3 after one newline: 3*4+4-4 = 12.
-        int sampleIndex=charIndex*4+currentLines*4-4;
+        // Four vertices per character quad, line breaks included, e.g. charIndex 3: 3*4 = 12.
+        int sampleIndex=charIndex*4;
 
         
         if (sampleIndex<gen.vertexCount)

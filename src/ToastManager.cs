@@ -64,9 +64,10 @@ public class ToastManager : UIViewSingleton<ToastManager>
     {
         if (currentToastView)
         {
-            // The view object is destroyed rather than returned to the pool, and IsShow is left
-            // unchanged here.
+            // The view object is destroyed rather than returned to the pool, and the next toast
+            // may show.
             Destroy(currentToastView.gameObject);
+            IsShow = false;
         }
     }
 

@@ -87,10 +87,11 @@ public class ToastView : UIView
 
         Debuger . LogFormat ( "ScreenWid:{0} ScreenHieght:{1}  targetY:{2} " , Screen . width , Screen . height , targetY ) ;
 
-        // The fade tweens are started and the object is then deactivated in the same frame.
+        // The fade tweens run for a second before the object is deactivated.
         yield return new WaitForSeconds ( 2f ) ;
         bgImg . DOColor ( new Color ( 1f , 1f , 1f , 0f ) , 1f ) . SetEase ( Ease . InQuad ) ;
         mTitle . DOColor ( new Color ( 1f , 1f , 1f , 0f ) , 1f ) . SetEase ( Ease . InQuad ) ;
+        yield return new WaitForSeconds ( 1f ) ;
 
         gameObject . SetActive ( false ) ;
 

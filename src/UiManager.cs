@@ -71,9 +71,7 @@ public class UiManager : MonoSingleton<UiManager>
         Debuger.LogFormat("Sensi file path : {0} exist:{1}", filePath,File.Exists(filePath));
         WWW ww = new WWW(filePath);
         yield return ww;
-        // ww is a WWW object, so neither comparison matches and this branch always runs, even when
-        // the load failed.
-        if (!ww.Equals("") && !ww.Equals(null))
+        if (string.IsNullOrEmpty(ww.error))
         {
             Debuger.Log(ww.text);
             // The file is read as one comma-separated list; an empty file gives a single empty
@@ -84,6 +82,7 @@ public class UiManager : MonoSingleton<UiManager>
         {
             Debuger.Log("www null");
         }
+        ww.Dispose();
     }
 
     public LuaFramework.ResourceManager resourceManager

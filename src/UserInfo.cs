@@ -80,8 +80,8 @@ public class UserInfo : Model
             userInfo.chapterNum = 1;
             userInfo.levelNum = 1;
             userInfo.state = 0;
-            userInfo.GetChapterNum = 10;
-            userInfo.GetLevelNum = Gconfig.ChapterCfgData(userInfo.GetChapterNum).level_num;
+            userInfo.GetChapterNum = userInfo.chapterNum;
+            userInfo.GetLevelNum = userInfo.levelNum;
             if (userInfo.potInfoList.Count <= 0)
             {
                 // Assumes the pot config has an entry with chapterId 0. Otherwise cfg is null

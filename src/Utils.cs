@@ -34,7 +34,22 @@ public static class Utils
         }
     }
 
-    public static AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+    static AndroidJavaObject _currentActivity;
+
+    /// <summary>
+    /// Looked up on first access, so the class also loads where there is no Android player.
+    /// </summary>
+    public static AndroidJavaObject currentActivity
+    {
+        get
+        {
+            if (_currentActivity == null)
+            {
+                _currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+            }
+            return _currentActivity;
+        }
+    }
 
    
 
@@ -622,6 +637,9 @@ public static class Utils
                 {
 
                     Element elem = queue.First.Value;
+                    // The head stays on hold until ClearHoldState is called, so pre, payload and
+                    // afterPayload run once per step; a payload may clear it at once.
+                    processing = true;
 
                     if (elem.pre != null)
                         elem.pre();
@@ -630,10 +648,6 @@ public static class Utils
 
                     if (elem.afterPayload != null)
                         elem.afterPayload();
-
-                    // The head stays on hold until ClearHoldState is called, so pre, payload and
-                    // afterPayload run once per step.
-                    processing = true;
                 }
                 else
                 {
@@ -734,7 +748,7 @@ public static class Utils
 
         public int GetCount()
         {
-            return _content.Count;
+            return content.Count;
         }
 
         public void Clear()
@@ -744,7 +758,7 @@ public static class Utils
 
         public void Print()
         {
-            Utils.PrintDicKVs(_content);
+            Utils.PrintDicKVs(content);
         }
     }
 

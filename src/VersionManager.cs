@@ -218,8 +218,7 @@ public class VersionManager : UIViewController
 		StartCoroutine(GameTool.SendDownloadRequest(url, versionFilePathname, (UnityWebRequest uwr) => {
 			StartCoroutine(OutputProgress(uwr));
 			}, (bool success, UnityWebRequest uwr) => {
-			// On a network or HTTP error the downloading flag stays set, so the progress loop
-			// keeps running.
+			// On a network or HTTP error the progress loop stops and the player may try again.
 			if (!uwr.isNetworkError && !uwr.isHttpError)
 			{
 				downloading = false;
@@ -232,6 +231,12 @@ public class VersionManager : UIViewController
 					Debuger.Log("下载完成，准备安装："+filename);
 					Utils.currentActivity.Call ("InstallNewVersion", filename);
 				},null,60,TextAnchor.MiddleCenter);
+			}
+			else
+			{
+				downloading = false;
+				progressTxt.text = "下载失败";
+				EntryPromptManager.Instance.Show ("下载失败，点击确定重新下载！", () => DownloadVersion(url, filename),null,60,TextAnchor.MiddleCenter);
 			}
 		}));
 	}

@@ -24,7 +24,7 @@ public class WebManager : MonoSingleton<WebManager>
         Debug.LogFormat("request={0},objects={1},istoken={2},netType={3},time={4}", url, objects == null ? 0 : objects.Length, isToken, netType, Time.time);
         // The enum name becomes the HTTP verb, so WebType members must be spelled as valid
         // methods.
-        UnityWebRequest www = new UnityWebRequest(url, netType.ToString());
+        using UnityWebRequest www = new UnityWebRequest(url, netType.ToString());
         if (isToken)
         {
             Debuger.Log("token set");
@@ -195,12 +195,14 @@ public class WebManager : MonoSingleton<WebManager>
                     {
                         successAction(dataInfo);
                     }
+                    www.Dispose();
                     yield break;
                 }
                 else if (baseDataInfo.code == 403)
                 {
                     GameTool.GameQuitInitDateToLoginView();
                     ToastManager.Instance.Show("该用户在其他设备上登录", TOAST_TYPE.common, false);
+                    www.Dispose();
                     yield break;
                 }
                 else
@@ -220,6 +222,7 @@ public class WebManager : MonoSingleton<WebManager>
                 }
             }
         }
+        www.Dispose();
     }
     /// <summary>
     /// 返回字符串类型
@@ -229,7 +232,7 @@ public class WebManager : MonoSingleton<WebManager>
     {
         SpinView.Instance.Show(1f);
         Debug.LogFormat("request={0},objects={1},istoken={2},netType={3},time={4}", url, objects == null ? 0 : objects.Length, isToken, netType, Time.time);
-        UnityWebRequest www = new UnityWebRequest(url, netType.ToString());
+        using UnityWebRequest www = new UnityWebRequest(url, netType.ToString());
         if (isToken)
         {
             Debuger.Log("token set");
@@ -409,9 +412,7 @@ public class WebManager : MonoSingleton<WebManager>
                     {
                         if (successAction != null)
                         {
-                            // This is a substring test on the raw text, so "data" anywhere in the
-                            // body triggers the dataInfo["data"] lookup.
-                            if (str.Contains("data"))
+                            if (((IDictionary)dataInfo).Contains("data"))
                             {
                                 Debuger.LogFormat("response data:{0} time:{1}", dataInfo["data"].ToJson(), Time.time);
                             }

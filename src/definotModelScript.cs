@@ -208,7 +208,7 @@ public class AppointmenModel : Model
     //状态 根据字典表来状态表来对应，0已取消，1.预约成功，2认领鱼中，3持有中，4已退还
     public string AppointmentByStatus
     {
-        // Status 2 and 3 share one label, and 4 falls to the unknown-status text.
+        // Status 2 and 3 share one label.
         get
         {
             string status_name = null;
@@ -227,6 +227,10 @@ public class AppointmenModel : Model
             else if (status == 0)
             {
                 status_name = "取消";
+            }
+            else if (status == 4)
+            {
+                status_name = "已退还";
             }
             else
             {

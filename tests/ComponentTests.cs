@@ -67,13 +67,17 @@ public class ComponentTests
         Assert.DoesNotContain("leftBtn", Play.Screen);
         Play.Do("click rightBtn", "wait 0.5");
         Assert.Equal(1, view.currPage);
-        Assert.Equal(1 / 3f, view.srect.horizontalNormalizedPosition, 2);
+        Assert.Equal(0.5f, view.srect.horizontalNormalizedPosition, 2);
         Assert.Contains("leftBtn", Play.Screen);
         view.srect.horizontalNormalizedPosition = 0.9f;
-        Play.Do("drag scroll 0");
-        Assert.Equal(3, view.currPage);
+        Play.Do("drag scroll 0", "wait 0.5");
+        Assert.Equal(2, view.currPage);
+        Assert.Equal(1f, view.srect.horizontalNormalizedPosition, 2);
+        Assert.DoesNotContain("rightBtn", Play.Screen);
+        view.BtnRightGo();
+        Assert.Equal(2, view.currPage);
         Play.Do("click leftBtn", "wait 0.5");
-        Assert.Equal(2 / 3f, view.srect.horizontalNormalizedPosition, 2);
+        Assert.Equal(0.5f, view.srect.horizontalNormalizedPosition, 2);
     }
 
     [Fact]
@@ -94,8 +98,11 @@ public class ComponentTests
         Play.Do("click multi");
         Assert.Contains("multi [button] sprite on", Play.Screen);
         Assert.True(Play.Logged("AudioSource plays click_ok"));
-        multi.SetState(1, false);
+        Play.Do("click multi");
+        Assert.Contains("multi [button] sprite off", Play.Screen);
+        multi.SetState(1);
         Assert.Equal(1, multi._CurrentState);
+        Assert.Contains("multi [button] sprite on", Play.Screen);
 
         var seen = new List<string>();
         EventTriggerListener.Get(trigger).onDown += g => seen.Add("down " + g.name);
@@ -128,6 +135,8 @@ public class ComponentTests
         text.prefixStr = "积分";
         var other = Ui("luck", typeof(Text)).AddComponent<EconomicText>();
         other.propertyName = "lucky";
+        var field = Ui("level", typeof(Text)).AddComponent<EconomicText>();
+        field.fieldName = "levelNum";
         Host.EndBuild();
         UserInfo.instance.integral = 250000000;
         Assert.DoesNotContain("积分", Play.Screen);
@@ -138,6 +147,9 @@ public class ComponentTests
         Play.Do("wait 0.05");
         Assert.Contains("coins \"积分42\"", Play.Screen);
         Assert.Contains("luck \"1.5\"", Play.Screen);
+        UserInfo.instance.levelNum = 7;
+        UserInfo.onEcomomicsChanged("levelNum");
+        Assert.Contains("level \"7\"", Play.Screen);
     }
 
     [Fact]
@@ -198,5 +210,7 @@ public class ComponentTests
         text.textComp.fontSize = 20;
         Assert.Equal(Vector3.zero, text.PrintPos(9));
         Assert.True(text.PrintPos(4).y < text.PrintPos(1).y);
+        Assert.True(text.PrintPos(0).x < text.PrintPos(1).x);
+        Assert.Equal(text.PrintPos(0).x, text.PrintPos(3).x);
     }
 }

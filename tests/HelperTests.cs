@@ -56,11 +56,16 @@ public class HelperTests
         Texture2D png = GameTool.GetTextureFormName(Path.Combine(dir, "a.png"));
         Assert.Equal(3, png.width);
         Assert.Equal(tex.GetPixels32().Select(x => x.r), png.GetPixels32().Select(x => x.r));
-        File.WriteAllBytes(Path.Combine(dir, "b.bmp"), new byte[54 + 320 * 320 * 3]);
-        Assert.Equal(320, GameTool.GetTextureFormName(Path.Combine(dir, "b.bmp")).width);
+        byte[] bmp = new byte[54 + 4 * 2 * 3];
+        BitConverter.GetBytes(4).CopyTo(bmp, 18);
+        BitConverter.GetBytes(2).CopyTo(bmp, 22);
+        File.WriteAllBytes(Path.Combine(dir, "b.bmp"), bmp);
+        Texture2D small = GameTool.GetTextureFormName(Path.Combine(dir, "b.bmp"));
+        Assert.Equal((4, 2), (small.width, small.height));
         File.WriteAllBytes(Path.Combine(dir, "c.bmp"), new byte[10]);
         Assert.Null(GameTool.GetTextureFormName(Path.Combine(dir, "c.bmp")));
-        File.WriteAllBytes(Path.Combine(dir, "d.bmp"), new byte[100]);
+        BitConverter.GetBytes(320).CopyTo(bmp, 18);
+        File.WriteAllBytes(Path.Combine(dir, "d.bmp"), bmp);
         Assert.Null(GameTool.GetTextureFormName(Path.Combine(dir, "d.bmp")));
         string file = GameTool.PathForFile("x.png", "shots");
         Assert.Equal(Path.Combine(Path.GetDirectoryName(Application.dataPath), "shots", "x.png"), file);
@@ -97,6 +102,7 @@ public class HelperTests
         Assert.True(Utils.CheckInBitEnums(AR_STATE.scanning, AR_STATE.scanning | AR_STATE.captured));
 
         var res = new Utils.DicRes<string, int>();
+        Assert.Equal(0, res.GetCount());
         Assert.Equal(0, res.Get("x"));
         res.Set("x", 4);
         Assert.Equal(4, res.Get("x"));
@@ -121,6 +127,12 @@ public class HelperTests
         queue.ClearHoldState();
         Play.Do("wait 0.5");
         Assert.Equal(new[] { "pre", "one", "post", "two" }, steps);
+        Assert.Equal(1, queue.GetCount());
+        queue.ClearHoldState();
+        queue.Enqueue("three", () => { steps.Add("three"); queue.ClearHoldState(); });
+        queue.Enqueue("four", () => steps.Add("four"));
+        Play.Do("wait 0.5");
+        Assert.Equal(new[] { "three", "four" }, steps.Skip(4));
         Assert.Equal(1, queue.GetCount());
 
         Transform parent = GameObject.Find("GlobalView").transform;
@@ -158,6 +170,13 @@ public class HelperTests
         Assert.True(IOUtil.CheckFileExt("a.PNG", new[] { "png" }));
         Assert.Equal("bc", IOUtil.GetStrChunk("abcd", 1, 3));
         Assert.Null(IOUtil.UnFormat("x", new byte[4]));
+        byte[] dec = new byte[16];
+        using (var w = new BinaryWriter(new MemoryStream(dec))) w.Write(12.5m);
+        Array.Reverse(dec);
+        File.WriteAllBytes(path, dec);
+        using (var fs = File.OpenRead(path)) Assert.Equal(12.5m, IOUtil.ReadDemical(fs));
+        IOUtil.CopySection(new MemoryStream(new byte[] { 97, 98, 99 }), path, 3, new byte[2]);
+        Assert.Equal("abc", File.ReadAllText(path));
 
         Assert.Equal(new[] { "{\"a\":1}", "{\"b\":2}" }, JsonUtils.ParseToArray("[{\"a\":1},{\"b\":2}]"));
         Assert.Null(JsonUtils.ParseToArray("[]"));
@@ -170,6 +189,7 @@ public class HelperTests
 
         Assert.Equal("png", HardwareInterfaceManager.getExtensionName("a/b.png"));
         Assert.Equal("c", HardwareInterfaceManager.getFileNameNoExFromPath("a\\b/c.txt"));
+        Assert.Equal("a.b/c", HardwareInterfaceManager.getFileNameNoExFromPath("a.b\\c"));
         Assert.Equal("c.tar", HardwareInterfaceManager.getFileNameNoEx("c.tar.gz"));
         Assert.Equal("1.5M", HardwareInterfaceManager.getFileSizeInByte2M(1572864));
         Assert.Equal("2GB", HardwareInterfaceManager.getFileSizeInM2G(2048));

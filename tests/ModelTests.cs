@@ -34,6 +34,8 @@ public class ModelTests
         Assert.Equal("消耗吉利币 :30", booking.OrderConsume);
         Assert.Equal("申请领养", booking.AppointmentByStatus);
         booking.status = 4;
+        Assert.Equal("已退还", booking.AppointmentByStatus);
+        booking.status = 5;
         Assert.Equal("status 不存在请检查", booking.AppointmentByStatus);
         Assert.Single(AppointmenModel.All);
     }

@@ -20,6 +20,11 @@ public class PlayTests
         Assert.Equal("PlayerManager", GameObject.Find("wuhuarou").transform.parent.name);
         Play.Do("release", "wait 0.5");
         Assert.Equal(0, pan.localEulerAngles.z, 2);
+        SpriteRenderer hand = Object.FindObjectOfType<AnimController>().GetComponent<SpriteRenderer>();
+        Assert.Equal("hand_4", hand.sprite.name);
+        Play.Do("hold", "wait 0.1");
+        Assert.NotEqual("hand_4", hand.sprite.name);
+        Play.Do("release", "wait 0.5");
 
         Play.Do("collide Collider 0.5");
         Assert.Null(GameObject.Find("EndView/img_end"));
@@ -91,6 +96,7 @@ public class PlayTests
 
         Play.Do("click btn_selet", "wait 0.2", "click btn_three");
         Assert.Contains("RootLevel/img_icon sprite suo", Play.Screen);
+        Assert.DoesNotContain("btn_Level", Play.Screen);
         Play.Do("click SelectView/backBtn");
         Assert.DoesNotContain("btn_three", Play.Screen);
         Assert.Equal(ResultInfo.runing, PlayerManager.Instance.resultInfo);
@@ -142,7 +148,9 @@ public class PlayTests
     {
         Play.Start();
         Play.LogIn();
-        Play.Do("click btn_selet", "wait 0.6", "key Escape");
+        Play.Do("click btn_selet", "wait 0.6");
+        Assert.Contains("btn_two/lock", Play.Screen);
+        Play.Do("key Escape");
         Assert.DoesNotContain("SelectView", Play.Screen);
         Play.Do("wait 0.6", "key Escape");
         Assert.Contains("mTitle \"确定退出应用吗\"", Play.Screen);
@@ -167,12 +175,17 @@ public class PlayTests
         Play.Do("wait 0.1");
         Assert.Contains("\"第一条\"", Play.Screen);
         Assert.DoesNotContain("第二条", Play.Screen);
-        Play.Do("wait 2.6");
+        Play.Do("wait 3.6");
         Assert.DoesNotContain("第一条", Play.Screen);
         Assert.False(Play.Logged("NullReferenceException"));
         ToastManager.Instance.Show("第三条");
         Play.Do("wait 0.1");
         Assert.Contains("\"第三条\"", Play.Screen);
+        ToastManager.Instance.Hide();
+        Play.Do("wait 0.1");
+        ToastManager.Instance.Show("第四条");
+        Play.Do("wait 0.1");
+        Assert.Contains("\"第四条\"", Play.Screen);
 
         MonoSingleton<PromptManager>.Instance.Show("提示");
         Assert.Contains("mTitle \"提示\"", Play.Screen);

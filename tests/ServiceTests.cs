@@ -36,7 +36,7 @@ public class ServiceTests
 
         Common.SavePersistConfig("game", "{\"server\":\"local\"}");
         Assert.Equal("{\"server\":\"local\"}", Common.GetPersistConfigString("game"));
-        Assert.NotNull(Common.LoadConfig("game", true, false));
+        Assert.Equal("local", ((CommonConfig)CommonConfig.FromDict(Common.LoadConfig("game", true, false))).server);
         Assert.Null(Common.LoadResourceConfig("game"));
         Assert.Null(Common.LoadConfig("absent", true, true));
         Assert.True(Host.quitRequested);
@@ -167,5 +167,13 @@ public class ServiceTests
         Play.Do("wait 0.2");
         Assert.True(ok);
         Assert.False(EntryPromptManager.Instance.isShow);
+
+        var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+        var manager = version.GetComponent<VersionManager>();
+        typeof(VersionManager).GetProperty("versionFilePath", flags).SetValue(manager, Play.DataDir + "/");
+        typeof(VersionManager).GetMethod("DownloadVersion", flags).Invoke(manager, new object[] { "http://127.0.0.1:1/game.apk", "game.apk" });
+        Play.Do("wait 1.5");
+        Assert.Contains("progressTxt \"下载失败\"", Play.Screen);
+        Assert.Contains("mTitle \"下载失败，点击确定重新下载！\"", Play.Screen);
     }
 }

@@ -183,7 +183,7 @@ namespace UnityEngine
     }
 
     /// <summary>The old download class: starts at once; yielding it waits for the answer.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Networking.UnityWebRequest request;
         public WWW(string url)
@@ -196,6 +196,7 @@ namespace UnityEngine
         public string error { get { request.Wait(); return request.error; } }
         public byte[] bytes { get { request.Wait(); return request.downloadHandler.data ?? new byte[0]; } }
         public string text { get { request.Wait(); return request.downloadHandler.text; } }
+        public void Dispose() { request.Dispose(); }
         public Texture2D texture
         {
             get
