@@ -1,12 +1,12 @@
-using System ;
-using System . Collections ;
-using System . Collections . Generic ;
-using System . Text ;
-using Configs ;
-using CoreFramework ;
-using DG . Tweening ;
-using UnityEngine ;
-using UnityEngine . UI ;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using Configs;
+using CoreFramework;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Pot collection screen with three modes: the pot carousel, a shop panel and a mission panel.
@@ -15,76 +15,76 @@ using UnityEngine . UI ;
 /// </summary>
 public class PotView : UIViewControllerWithCloseBtn
 {
-    public GameObject PotItemGo ;
-    public UI_Control_ScrollFlow scrollFlow ;
-    public RectTransform tf_up ;
-    public RectTransform tf_down ;
-    public Text txt_name ;
-    public Text txt_unlock ;
-    public Button btn_video ;
-    public Button btn_equip ;
-    public Button btn_mission_go ;
-    public Button btn_close ;
-    public Transform img_equip_tf ;
+    public GameObject PotItemGo;
+    public UI_Control_ScrollFlow scrollFlow;
+    public RectTransform tf_up;
+    public RectTransform tf_down;
+    public Text txt_name;
+    public Text txt_unlock;
+    public Button btn_video;
+    public Button btn_equip;
+    public Button btn_mission_go;
+    public Button btn_close;
+    public Transform img_equip_tf;
 
-    private List < UI_Control_ScrollFlow_Item > itemList = new List < UI_Control_ScrollFlow_Item > () ;
+    private List<UI_Control_ScrollFlow_Item> itemList = new List<UI_Control_ScrollFlow_Item>();
     /// <summary>
     /// Distance in local units that the top and bottom panels travel when they slide in or out; the
     /// bottom panel uses the negative value.
     /// </summary>
-    private float startPosY = 500 ;
-    private Vector3 scaleV3 = new Vector3 ( 1.2f , 1.2f , 1.2f ) ;
-    private bool isPlayAni ;
-    private PotModel potModel ;
+    private float startPosY = 500;
+    private Vector3 scaleV3 = new Vector3(1.2f, 1.2f, 1.2f);
+    private bool isPlayAni;
+    private PotModel potModel;
 
     // 任务
-    public Button btn_mission ;
+    public Button btn_mission;
 
-    public Button btn_shop ;
+    public Button btn_shop;
 
-    public Transform missionTf ;
+    public Transform missionTf;
 
     // 商店
-    public Transform shopTf ;
+    public Transform shopTf;
 
-    private EPotViewType ePotViewType ;
-    public Text txt_day_time ;
-    public Text txt_level_name ;
-    public Button btn_start_mission ;
-    private LevelCfgData missionLevelCfgData ;
+    private EPotViewType ePotViewType;
+    public Text txt_day_time;
+    public Text txt_level_name;
+    public Button btn_start_mission;
+    private LevelCfgData missionLevelCfgData;
 
     /// <summary>
     /// Handler for ShowPotViewMsg. The mode must be stored before Init, because Init picks the
     /// panel from ePotViewType.
     /// </summary>
-    private void Show ( ShowPotViewMsg msg )
+    private void Show(ShowPotViewMsg msg)
     {
-        PlayerManager . Instance . changeGameState ( ResultInfo . start ) ;
-        ePotViewType = msg . ePotViewType ;
-        Init ( ) ;
-        base . Show ( ) ;
+        PlayerManager.Instance.changeGameState(ResultInfo.start);
+        ePotViewType = msg.ePotViewType;
+        Init();
+        base.Show();
     }
 
-    public void Init ( )
+    public void Init()
     {
-        PlayAni ( ) ;
-        ShowViewByType ();
+        PlayAni();
+        ShowViewByType();
     }
 
-    private void ShowViewByType ()
+    private void ShowViewByType()
     {
-        switch ( ePotViewType )
+        switch (ePotViewType)
         {
-            case EPotViewType . None :
-                SetGameActive ( true ) ;
-                SetGameAllActive ();
-                break ;
-            case EPotViewType . Mission :
-                onBtnMission ();
-                break ;
-            case EPotViewType . Shop :
-                onBtnShop ();
-                break ;
+            case EPotViewType.None:
+                SetGameActive(true);
+                SetGameAllActive();
+                break;
+            case EPotViewType.Mission:
+                onBtnMission();
+                break;
+            case EPotViewType.Shop:
+                onBtnShop();
+                break;
         }
     }
 
@@ -93,30 +93,30 @@ public class PotView : UIViewControllerWithCloseBtn
     /// slide from 0 out to ±startPosY. isPlayAni and callBack are driven only by the top panel's
     /// tween.
     /// </summary>
-    private void PlayAni ( bool isPlayTween = true , Action callBack = null )
+    private void PlayAni(bool isPlayTween = true, Action callBack = null)
     {
-        isPlayAni = true ;
-        if ( isPlayTween )
+        isPlayAni = true;
+        if (isPlayTween)
         {
-            tf_up . localPosition = new Vector3 ( tf_up . localPosition . x , startPosY , 0f ) ;
-            tf_up . DOLocalMoveY ( 0 , 0.5f ) . OnComplete ( ( ) => {
-                isPlayAni = false ;
-                if ( callBack != null ) callBack ( ) ;
-            } ) ;
+            tf_up.localPosition = new Vector3(tf_up.localPosition.x, startPosY, 0f);
+            tf_up.DOLocalMoveY(0, 0.5f).OnComplete(() => {
+                isPlayAni = false;
+                if (callBack != null) callBack();
+            });
 
-            tf_down . localPosition = new Vector3 ( tf_down . localPosition . x , -startPosY , 0f ) ;
-            tf_down . DOLocalMoveY ( 0 , 0.5f ) ;
+            tf_down.localPosition = new Vector3(tf_down.localPosition.x, -startPosY, 0f);
+            tf_down.DOLocalMoveY(0, 0.5f);
         }
         else
         {
-            tf_up . localPosition = new Vector3 ( tf_up . localPosition . x , 0 , 0f ) ;
-            tf_up . DOLocalMoveY ( startPosY , 0.5f ) . OnComplete ( ( ) => {
-                isPlayAni = false ;
-                if ( callBack != null ) callBack ( ) ;
-            } ) ;
+            tf_up.localPosition = new Vector3(tf_up.localPosition.x, 0, 0f);
+            tf_up.DOLocalMoveY(startPosY, 0.5f).OnComplete(() => {
+                isPlayAni = false;
+                if (callBack != null) callBack();
+            });
 
-            tf_down . localPosition = new Vector3 ( tf_down . localPosition . x , 0 , 0f ) ;
-            tf_down . DOLocalMoveY ( -startPosY , 0.5f ) ;
+            tf_down.localPosition = new Vector3(tf_down.localPosition.x, 0, 0f);
+            tf_down.DOLocalMoveY(-startPosY, 0.5f);
         }
     }
 
@@ -124,24 +124,24 @@ public class PotView : UIViewControllerWithCloseBtn
     /// Item objects are created once, on the first visit. Later calls only rebind the existing
     /// items to fresh models, so MoveEnd is subscribed a single time.
     /// </summary>
-    private void InitView ( )
+    private void InitView()
     {
-        List < PotModel > potModelList = PotModel . All ;
-        if ( itemList . Count == 0 )
+        List<PotModel> potModelList = PotModel.All;
+        if (itemList.Count == 0)
         {
-            for ( int i = 0 ; i < potModelList . Count ; i++ )
+            for (int i = 0; i < potModelList.Count; i++)
             {
-                LoadGameObj ( PotItemGo , scrollFlow . transform , potModelList [ i ] ) ;
+                LoadGameObj(PotItemGo, scrollFlow.transform, potModelList[i]);
             }
-            scrollFlow . MoveEnd += CallBack ;
-            scrollFlow . Refresh ();
+            scrollFlow.MoveEnd += CallBack;
+            scrollFlow.Refresh();
             // This reads potModel, which is first assigned by CallBack, so it relies on Refresh
             // having raised MoveEnd before this line runs.
-            txt_name . text = potModel . cfg . name ;
+            txt_name.text = potModel.cfg.name;
         }
         else
         {
-            onFreshItem ();
+            onFreshItem();
         }
     }
 
@@ -150,53 +150,53 @@ public class PotView : UIViewControllerWithCloseBtn
     /// exactly one of unlock text, video, equip or mission-go to match its state. An equipped pot
     /// shows none of them.
     /// </summary>
-    public void CallBack ( UI_Control_ScrollFlow_Item item )
+    public void CallBack(UI_Control_ScrollFlow_Item item)
     {
-        potModel = item . model ;
-        txt_name . text = item . model . cfg . name ;
+        potModel = item.model;
+        txt_name.text = item.model.cfg.name;
 
-        if ( potModel . state == EPotState . Lock )
+        if (potModel.state == EPotState.Lock)
         {
-            txt_unlock . gameObject . SetActive ( true ) ;
-            btn_video . gameObject . SetActive ( false ) ;
-            txt_unlock . text = string . Format ( "通过第{0}章解锁" , potModel . cfg . chapterId ) ;
-            btn_equip . gameObject . SetActive ( false ) ;
-            btn_mission_go . gameObject . SetActive ( false ) ;
+            txt_unlock.gameObject.SetActive(true);
+            btn_video.gameObject.SetActive(false);
+            txt_unlock.text = string.Format("通过第{0}章解锁", potModel.cfg.chapterId);
+            btn_equip.gameObject.SetActive(false);
+            btn_mission_go.gameObject.SetActive(false);
         }
-        else if ( potModel . state == EPotState . VideoBuy )
+        else if (potModel.state == EPotState.VideoBuy)
         {
-            txt_unlock . gameObject . SetActive ( false ) ;
-            btn_video . gameObject . SetActive ( true ) ;
-            btn_equip . gameObject . SetActive ( false ) ;
-            btn_mission_go . gameObject . SetActive ( false ) ;
+            txt_unlock.gameObject.SetActive(false);
+            btn_video.gameObject.SetActive(true);
+            btn_equip.gameObject.SetActive(false);
+            btn_mission_go.gameObject.SetActive(false);
         }
-        else if ( potModel . state == EPotState . Mission )
+        else if (potModel.state == EPotState.Mission)
         {
-            txt_unlock . gameObject . SetActive ( false ) ;
-            btn_video . gameObject . SetActive ( false ) ;
-            btn_equip . gameObject . SetActive ( false ) ;
-            btn_mission_go . gameObject . SetActive ( true ) ;
+            txt_unlock.gameObject.SetActive(false);
+            btn_video.gameObject.SetActive(false);
+            btn_equip.gameObject.SetActive(false);
+            btn_mission_go.gameObject.SetActive(true);
         }
-        else if ( potModel . state == EPotState . Have )
+        else if (potModel.state == EPotState.Have)
         {
-            txt_unlock . gameObject . SetActive ( false ) ;
-            btn_video . gameObject . SetActive ( false ) ;
-            btn_equip . gameObject . SetActive ( true ) ;
-            btn_mission_go . gameObject . SetActive ( false ) ;
+            txt_unlock.gameObject.SetActive(false);
+            btn_video.gameObject.SetActive(false);
+            btn_equip.gameObject.SetActive(true);
+            btn_mission_go.gameObject.SetActive(false);
         }
-        else if ( potModel . state == EPotState . Equip )
+        else if (potModel.state == EPotState.Equip)
         {
-            txt_unlock . gameObject . SetActive ( false ) ;
-            btn_video . gameObject . SetActive ( false ) ;
-            btn_equip . gameObject . SetActive ( false ) ;
-            btn_mission_go . gameObject . SetActive ( false ) ;
+            txt_unlock.gameObject.SetActive(false);
+            btn_video.gameObject.SetActive(false);
+            btn_equip.gameObject.SetActive(false);
+            btn_mission_go.gameObject.SetActive(false);
         }
 
         // Enlarges the centred item to 1.2x.
-        item . GetComponent < RectTransform > () . localScale = scaleV3 ;
+        item.GetComponent<RectTransform>().localScale = scaleV3;
 
         // 显示装备
-        img_equip_tf . gameObject . SetActive ( item . model . state == EPotState . Equip ) ;
+        img_equip_tf.gameObject.SetActive(item.model.state == EPotState.Equip);
     }
 
     /// <summary>
@@ -204,136 +204,137 @@ public class PotView : UIViewControllerWithCloseBtn
     /// refreshes the button row for the current pot. The match is compared against potModel.id, so
     /// potModel must already be set.
     /// </summary>
-    private void onFreshItem ()
+    private void onFreshItem()
     {
-        List < PotModel > potModelList = PotModel . All ;
-        scrollFlow . Items . ForEach ( item => {
-            for ( int i = 0 ; i < potModelList . Count ; i++ ) {
-                if ( item . model . cfg . id == potModelList [ i ] . id )
+        List<PotModel> potModelList = PotModel.All;
+        scrollFlow.Items.ForEach(item => {
+            for (int i = 0; i < potModelList.Count; i++)
+            {
+                if (item.model.cfg.id == potModelList[i].id)
                 {
-                    item . SetModel ( potModelList [ i ] ) ;
+                    item.SetModel(potModelList[i]);
                 }
             }
-            if ( item . model . cfg . id == potModel . id )
+            if (item.model.cfg.id == potModel.id)
             {
-                CallBack ( item ) ;
+                CallBack(item);
             }
-        } ) ;
+        });
     }
 
     /// <summary>
     /// Unlocks the current pot only after the rewarded ad succeeds. On failure, only the SDK's
     /// message is shown as a toast.
     /// </summary>
-    private void onBtnVideoUnlock ()
+    private void onBtnVideoUnlock()
     {
         // 播放视频
-        MonoSingleton<SdkDouYinManager>.Instance.ShowRewardAd ( () => {
-            Debug . Log ( "解锁成功" + potModel . id ) ;
-            potModel . UnLockPot () ;
-            onFreshItem () ;
-        } , ( code , message ) => {
-            ToastManager . Instance . Show ( message ) ;
-        } ) ;
+        MonoSingleton<SdkDouYinManager>.Instance.ShowRewardAd(() => {
+            Debug.Log("解锁成功" + potModel.id);
+            potModel.UnLockPot();
+            onFreshItem();
+        }, (code, message) => {
+            ToastManager.Instance.Show(message);
+        });
     }
 
     /// <summary>
     /// Equipping changes other pots' states too, so every item is rebound, not just the current
     /// one.
     /// </summary>
-    private void onBtnEquip ()
+    private void onBtnEquip()
     {
-        potModel . ChangeStatePot () ;
-        scrollFlow . Items . ForEach ( item => {
-            item . SetModel ( item . model ) ;
-            if ( item . model . cfg . id == potModel . id )
+        potModel.ChangeStatePot();
+        scrollFlow.Items.ForEach(item => {
+            item.SetModel(item.model);
+            if (item.model.cfg.id == potModel.id)
             {
-                CallBack ( item ) ;
-                PlayerManager . Instance . updatePanBg () ;
+                CallBack(item);
+                PlayerManager.Instance.updatePanBg();
             }
-        } ) ;
+        });
     }
 
-    public void LoadGameObj ( GameObject gameObject , Transform parent , PotModel model )
+    public void LoadGameObj(GameObject gameObject, Transform parent, PotModel model)
     {
         // go.transform.parent is set without worldPositionStays false, so the local position is
         // reset to zero right after.
-        GameObject go = Instantiate ( gameObject ) as GameObject ;
-        go . transform . parent = parent ;
-        go . GetComponent < RectTransform > () . localPosition = Vector3 . zero ;
-        UI_Control_ScrollFlow_Item item = go . GetComponent < UI_Control_ScrollFlow_Item > () ;
+        GameObject go = Instantiate(gameObject) as GameObject;
+        go.transform.parent = parent;
+        go.GetComponent<RectTransform>().localPosition = Vector3.zero;
+        UI_Control_ScrollFlow_Item item = go.GetComponent<UI_Control_ScrollFlow_Item>();
 
-        item . SetModel ( model ) ;
+        item.SetModel(model);
 
-        item . SetSprite ( model . cfg . icon ) ;
+        item.SetSprite(model.cfg.icon);
 
-        itemList . Add ( item ) ;
+        itemList.Add(item);
     }
 
-    private void Hide ( HidePotViewMsg msg )
+    private void Hide(HidePotViewMsg msg)
     {
-        base . Hide () ;
-        PlayerManager . Instance . resultInfo = ResultInfo . runing ;
+        base.Hide();
+        PlayerManager.Instance.resultInfo = ResultInfo.runing;
     }
 
     /// <summary>
     /// In Mission or Shop mode, close returns to the carousel layout. Only the None mode actually
     /// hides the view.
     /// </summary>
-    private void CloseClick ()
+    private void CloseClick()
     {
-        switch ( ePotViewType )
+        switch (ePotViewType)
         {
-            case EPotViewType . None :
-                TMessage . Notify < HidePotViewMsg > ( null , true ) ;
-                break ;
-            case EPotViewType . Mission :
-                ePotViewType = EPotViewType . None ;
-                SetGameActive ( true ) ;
-                SetGameAllActive ();
-                break ;
-            case EPotViewType . Shop :
-                ePotViewType = EPotViewType . None ;
-                SetGameActive ( true ) ;
-                SetGameAllActive ();
-                break ;
+            case EPotViewType.None:
+                TMessage.Notify<HidePotViewMsg>(null, true);
+                break;
+            case EPotViewType.Mission:
+                ePotViewType = EPotViewType.None;
+                SetGameActive(true);
+                SetGameAllActive();
+                break;
+            case EPotViewType.Shop:
+                ePotViewType = EPotViewType.None;
+                SetGameActive(true);
+                SetGameAllActive();
+                break;
         }
     }
 
-    protected override void OnEnable ()
+    protected override void OnEnable()
     {
-        base . OnEnable () ;
+        base.OnEnable();
 
-        this . AddListener < ShowPotViewMsg > ( Show ) ;
-        this . AddListener < HidePotViewMsg > ( Hide ) ;
+        this.AddListener<ShowPotViewMsg>(Show);
+        this.AddListener<HidePotViewMsg>(Hide);
 
-        AddButtonListener ( btn_video , onBtnVideoUnlock ) ;
-        AddButtonListener ( btn_equip , onBtnEquip ) ;
-        AddButtonListener ( btn_close , CloseClick ) ;
+        AddButtonListener(btn_video, onBtnVideoUnlock);
+        AddButtonListener(btn_equip, onBtnEquip);
+        AddButtonListener(btn_close, CloseClick);
 
         // 更多罐头
-        AddButtonListener ( btn_mission , onBtnMission ) ;
-        AddButtonListener ( btn_shop , onBtnShop ) ;
-        AddButtonListener ( btn_mission_go , onBtnMission ) ;
-        AddButtonListener ( btn_start_mission , onBtnStartMission ) ;
+        AddButtonListener(btn_mission, onBtnMission);
+        AddButtonListener(btn_shop, onBtnShop);
+        AddButtonListener(btn_mission_go, onBtnMission);
+        AddButtonListener(btn_start_mission, onBtnStartMission);
     }
 
-    protected override void OnDisable ()
+    protected override void OnDisable()
     {
-        base . OnDisable () ;
+        base.OnDisable();
 
-        this . RemoveListener < ShowPotViewMsg > ( Show ) ;
-        this . RemoveListener < HidePotViewMsg > ( Hide ) ;
+        this.RemoveListener<ShowPotViewMsg>(Show);
+        this.RemoveListener<HidePotViewMsg>(Hide);
 
-        RemoveButtonListener ( btn_video , onBtnVideoUnlock ) ;
-        RemoveButtonListener ( btn_equip , onBtnEquip ) ;
-        RemoveButtonListener ( btn_close , CloseClick ) ;
+        RemoveButtonListener(btn_video, onBtnVideoUnlock);
+        RemoveButtonListener(btn_equip, onBtnEquip);
+        RemoveButtonListener(btn_close, CloseClick);
 
         // 更多罐头
-        RemoveButtonListener ( btn_mission , onBtnMission ) ;
-        RemoveButtonListener ( btn_shop , onBtnShop ) ;
-        RemoveButtonListener ( btn_mission_go , onBtnMission ) ;
-        RemoveButtonListener ( btn_start_mission , onBtnStartMission ) ;
+        RemoveButtonListener(btn_mission, onBtnMission);
+        RemoveButtonListener(btn_shop, onBtnShop);
+        RemoveButtonListener(btn_mission_go, onBtnMission);
+        RemoveButtonListener(btn_start_mission, onBtnStartMission);
     }
 
     /// <summary>
@@ -341,41 +342,41 @@ public class PotView : UIViewControllerWithCloseBtn
     /// placed at y 0 in the mission button's x slot. Once every mission is complete, only the shop
     /// is offered.
     /// </summary>
-    private void SetGameActive ( bool isShow )
+    private void SetGameActive(bool isShow)
     {
-        if ( isShow )
+        if (isShow)
         {
-            if ( PotModel . getAllMissionComplete )
+            if (PotModel.getAllMissionComplete)
             {
-                btn_mission . gameObject . SetActive ( false ) ;
+                btn_mission.gameObject.SetActive(false);
 
-                btn_shop . gameObject . SetActive ( true ) ;
-                btn_shop . transform . localPosition = new Vector3 ( btn_mission . transform . localPosition . x , 0 , 0 ) ;
+                btn_shop.gameObject.SetActive(true);
+                btn_shop.transform.localPosition = new Vector3(btn_mission.transform.localPosition.x, 0, 0);
             }
             else
             {
-                btn_mission . transform . localPosition = new Vector3 ( btn_mission . transform . localPosition . x , 0 , 0 ) ;
-                btn_mission . gameObject . SetActive ( true ) ;
-                btn_shop . gameObject . SetActive ( false ) ;
+                btn_mission.transform.localPosition = new Vector3(btn_mission.transform.localPosition.x, 0, 0);
+                btn_mission.gameObject.SetActive(true);
+                btn_shop.gameObject.SetActive(false);
             }
         }
         else
         {
-            btn_mission . gameObject . SetActive ( false ) ;
-            btn_shop . gameObject . SetActive ( false ) ;
+            btn_mission.gameObject.SetActive(false);
+            btn_shop.gameObject.SetActive(false);
         }
     }
 
-    private void SetGameActiveUI ( bool isShow )
+    private void SetGameActiveUI(bool isShow)
     {
-        shopTf . gameObject . SetActive ( isShow ) ;
-        missionTf . gameObject . SetActive ( ! isShow ) ;
+        shopTf.gameObject.SetActive(isShow);
+        missionTf.gameObject.SetActive(!isShow);
     }
 
-    private void SetGameAllActive ()
+    private void SetGameAllActive()
     {
-        shopTf . gameObject . SetActive ( false ) ;
-        missionTf . gameObject . SetActive ( false ) ;
+        shopTf.gameObject.SetActive(false);
+        missionTf.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -383,55 +384,55 @@ public class PotView : UIViewControllerWithCloseBtn
     /// it picks one random level from the list returned by GetLevelCfgListByNoStimulant. An empty
     /// list would make Random.Range return 0 and the indexing throw.
     /// </summary>
-    private void onBtnMission ()
+    private void onBtnMission()
     {
-        if ( PotModel . missionLevelCfgData != null )
+        if (PotModel.missionLevelCfgData != null)
         {
-            ( ToastManager . Instance ) . Show ( "任务进行中！" ) ;
-            return ;
+            (ToastManager.Instance).Show("任务进行中！");
+            return;
         }
 
-        ePotViewType = EPotViewType . Mission ;
-        SetGameActive ( false ) ;
-        SetGameActiveUI ( false ) ;
+        ePotViewType = EPotViewType.Mission;
+        SetGameActive(false);
+        SetGameActiveUI(false);
 
-        List < LevelCfgData > list = UserInfo . instance . GetLevelCfgListByNoStimulant () ;
-        int rnd = UnityEngine . Random . Range ( 0 , list . Count ) ;
+        List<LevelCfgData> list = UserInfo.instance.GetLevelCfgListByNoStimulant();
+        int rnd = UnityEngine.Random.Range(0, list.Count);
 
-        LevelCfgData data = list [ rnd ] ;
+        LevelCfgData data = list[rnd];
 
         // 关卡
-        txt_level_name . text = data . litleList [ 1 ] ;
+        txt_level_name.text = data.litleList[1];
 
         // Kept only locally until the ad succeeds. onBtnStartMission commits it to PotModel.
-        missionLevelCfgData = data ;
+        missionLevelCfgData = data;
 
-        txt_day_time . text = GameTool . GetNowTimeString () ;
+        txt_day_time.text = GameTool.GetNowTimeString();
     }
 
-    private void onBtnShop ()
+    private void onBtnShop()
     {
-        ePotViewType = EPotViewType . Shop ;
-        SetGameActive ( false ) ;
-        SetGameActiveUI ( true ) ;
+        ePotViewType = EPotViewType.Shop;
+        SetGameActive(false);
+        SetGameActiveUI(true);
 
-        InitView () ;
+        InitView();
     }
 
     /// <summary>
     /// Commits the chosen challenge level and restarts the game only after the rewarded ad is
     /// watched.
     /// </summary>
-    private void onBtnStartMission ()
+    private void onBtnStartMission()
     {
         // 播放视频
-        MonoSingleton<SdkDouYinManager>.Instance.ShowRewardAd ( () => {
-            PotModel . missionLevelCfgData = missionLevelCfgData ;
-            Debug . Log ( $"开始挑战第{missionLevelCfgData.chapterId}章,第{missionLevelCfgData.id}关" ) ;
-            TMessage . Notify < HidePotViewMsg > ( null , true ) ;
-            PlayerManager . Instance . GetGameInitData () ;
-        } , ( code , message ) => {
-            ToastManager . Instance . Show ( message ) ;
-        } ) ;
+        MonoSingleton<SdkDouYinManager>.Instance.ShowRewardAd(() => {
+            PotModel.missionLevelCfgData = missionLevelCfgData;
+            Debug.Log($"开始挑战第{missionLevelCfgData.chapterId}章,第{missionLevelCfgData.id}关");
+            TMessage.Notify<HidePotViewMsg>(null, true);
+            PlayerManager.Instance.GetGameInitData();
+        }, (code, message) => {
+            ToastManager.Instance.Show(message);
+        });
     }
 }

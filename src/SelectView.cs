@@ -1,9 +1,9 @@
-using Configs ;
-using CoreFramework ;
-using DG . Tweening ;
-using uTools ;
-using UnityEngine ;
-using UnityEngine . UI ;
+using Configs;
+using CoreFramework;
+using DG.Tweening;
+using uTools;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Chapter picker with a level pager inside the chosen chapter. Closing it either restarts the game
@@ -11,63 +11,63 @@ using UnityEngine . UI ;
 /// </summary>
 public class SelectView : UIViewController
 {
-    public Button [ ] btn_chapters ;
-    public Transform RootLevel ;
-    public Button btn_close ;
+    public Button[] btn_chapters;
+    public Transform RootLevel;
+    public Button btn_close;
 
-    public Button btn_left ;
-    public Button btn_right ;
-    public Button btn_Level ;
-    public Image img_icon ;
+    public Button btn_left;
+    public Button btn_right;
+    public Button btn_Level;
+    public Image img_icon;
 
-    public Text txt_name ;
-    public Text txt_title ;
+    public Text txt_name;
+    public Text txt_title;
 
-    private LevelCfgData levelCfg ;
+    private LevelCfgData levelCfg;
 
     //是否完成 成功的界面
-    private bool isSuccful ;
+    private bool isSuccful;
 
     //章数
-    private int chapterID ;
+    private int chapterID;
 
-    protected override void Start ()
+    protected override void Start()
     {
-        base . Start () ;
+        base.Start();
     }
 
     /// <summary>
     /// On a successful result, the reveal animation is layered on top of the normal chapter state,
     /// so InitView must run first.
     /// </summary>
-    private void Show ( ShowSelectViewMsg msg )
+    private void Show(ShowSelectViewMsg msg)
     {
-        if ( PlayerManager . Instance . resultInfo == ResultInfo . succful )
+        if (PlayerManager.Instance.resultInfo == ResultInfo.succful)
         {
-            InitView () ;
-            SuccfulView () ;
+            InitView();
+            SuccfulView();
         }
         else
         {
-            InitView () ;
+            InitView();
         }
 
-        PlayerManager . Instance . changeGameState ( ResultInfo . start ) ;
+        PlayerManager.Instance.changeGameState(ResultInfo.start);
 
-        base . Show () ;
+        base.Show();
     }
 
     /// <summary>
     /// After the success view, closing reloads game data. Otherwise play simply resumes.
     /// </summary>
-    public override void Hide ()
+    public override void Hide()
     {
-        if ( isSuccful )
-            PlayerManager . Instance . GetGameInitData () ;
+        if (isSuccful)
+            PlayerManager.Instance.GetGameInitData();
         else
-            PlayerManager . Instance . resultInfo = ResultInfo . runing ;
+            PlayerManager.Instance.resultInfo = ResultInfo.runing;
 
-        base . Hide () ;
+        base.Hide();
     }
 
     /// <summary>
@@ -75,26 +75,26 @@ public class SelectView : UIViewController
     /// unlocked count hide it, and the rest show it, faded back in if an earlier reveal left it
     /// transparent.
     /// </summary>
-    private void InitView ()
+    private void InitView()
     {
-        isSuccful = false ;
-        int num = UserInfo . instance . GetChapterNum ;
-        Debuger . Log ( "当前章节=" + UserInfo . instance . chapterNum + "当前关卡=" + UserInfo . instance . levelNum ) ;
-        Debuger . Log ( "解锁章节=" + UserInfo . instance . GetChapterNum + "解锁关卡=" + UserInfo . instance . GetLevelNum ) ;
-        for ( int i = 0 ; i < btn_chapters . Length ; i++ )
+        isSuccful = false;
+        int num = UserInfo.instance.GetChapterNum;
+        Debuger.Log("当前章节=" + UserInfo.instance.chapterNum + "当前关卡=" + UserInfo.instance.levelNum);
+        Debuger.Log("解锁章节=" + UserInfo.instance.GetChapterNum + "解锁关卡=" + UserInfo.instance.GetLevelNum);
+        for (int i = 0; i < btn_chapters.Length; i++)
         {
-            if ( i < num )
+            if (i < num)
             {
-                UnityTransformExtension . SetActive ( btn_chapters [ i ] . transform . GetChild ( 0 ) , false ) ;
+                UnityTransformExtension.SetActive(btn_chapters[i].transform.GetChild(0), false);
             }
             else
             {
-                UnityTransformExtension . SetActive ( btn_chapters [ i ] . transform . GetChild ( 0 ) , true ) ;
-                Image img = btn_chapters [ i ] . transform . GetChild ( 0 ) . GetComponent < Image > () ;
-                if ( img . color . a == 0 ) img . DOFade ( 1 , 0.1f ) ;
+                UnityTransformExtension.SetActive(btn_chapters[i].transform.GetChild(0), true);
+                Image img = btn_chapters[i].transform.GetChild(0).GetComponent<Image>();
+                if (img.color.a == 0) img.DOFade(1, 0.1f);
             }
 
-            btn_chapters [ i ] . gameObject . GetComponent < uTweenAlpha > () . enabled = false ;
+            btn_chapters[i].gameObject.GetComponent<uTweenAlpha>().enabled = false;
         }
     }
 
@@ -103,68 +103,68 @@ public class SelectView : UIViewController
     /// fades out over 1.5s, and the button's alpha tween is enabled. A chapterNum of 0 would index
     /// −1.
     /// </summary>
-    private void SuccfulView ()
+    private void SuccfulView()
     {
-        isSuccful = true ;
-        int num = UserInfo . instance . chapterNum ;
-        Debuger . Log ( "当前章节=" + UserInfo . instance . chapterNum + "当前关卡=" + UserInfo . instance . levelNum ) ;
-        Debuger . Log ( "解锁章节=" + UserInfo . instance . GetChapterNum + "解锁关卡=" + UserInfo . instance . GetLevelNum ) ;
+        isSuccful = true;
+        int num = UserInfo.instance.chapterNum;
+        Debuger.Log("当前章节=" + UserInfo.instance.chapterNum + "当前关卡=" + UserInfo.instance.levelNum);
+        Debuger.Log("解锁章节=" + UserInfo.instance.GetChapterNum + "解锁关卡=" + UserInfo.instance.GetLevelNum);
 
-        UnityTransformExtension . SetActive ( btn_chapters [ num - 1 ] . transform . GetChild ( 0 ) , true ) ;
-        btn_chapters [ num - 1 ] . transform . GetChild ( 0 ) . GetComponent < Image > () . DOFade ( 0 , 1.5f ) ;
-        btn_chapters [ num - 1 ] . gameObject . GetComponent < uTweenAlpha > () . enabled = true ;
+        UnityTransformExtension.SetActive(btn_chapters[num - 1].transform.GetChild(0), true);
+        btn_chapters[num - 1].transform.GetChild(0).GetComponent<Image>().DOFade(0, 1.5f);
+        btn_chapters[num - 1].gameObject.GetComponent<uTweenAlpha>().enabled = true;
     }
 
     /// <summary>
     /// Maps chapter buttons to chapter numbers by GameObject name. An unknown name leaves the
     /// previous chapter in place but still opens the level panel.
     /// </summary>
-    private void ChapterClick ( GameObject obj )
+    private void ChapterClick(GameObject obj)
     {
-        switch ( obj . name )
+        switch (obj.name)
         {
-            case "btn_one" :
-                InitchapterView ( 1 ) ;
-                break ;
+            case "btn_one":
+                InitchapterView(1);
+                break;
 
-            case "btn_two" :
-                InitchapterView ( 2 ) ;
-                break ;
+            case "btn_two":
+                InitchapterView(2);
+                break;
 
-            case "btn_three" :
-                InitchapterView ( 3 ) ;
-                break ;
+            case "btn_three":
+                InitchapterView(3);
+                break;
 
-            case "btn_four" :
-                InitchapterView ( 4 ) ;
-                break ;
+            case "btn_four":
+                InitchapterView(4);
+                break;
 
-            case "btn_five" :
-                InitchapterView ( 5 ) ;
-                break ;
+            case "btn_five":
+                InitchapterView(5);
+                break;
 
-            case "btn_six" :
-                InitchapterView ( 6 ) ;
-                break ;
+            case "btn_six":
+                InitchapterView(6);
+                break;
 
-            case "btn_seven" :
-                InitchapterView ( 7 ) ;
-                break ;
+            case "btn_seven":
+                InitchapterView(7);
+                break;
 
-            case "btn_eight" :
-                InitchapterView ( 8 ) ;
-                break ;
+            case "btn_eight":
+                InitchapterView(8);
+                break;
 
-            case "btn_nine" :
-                InitchapterView ( 9 ) ;
-                break ;
+            case "btn_nine":
+                InitchapterView(9);
+                break;
 
-            case "btn_ten" :
-                InitchapterView ( 10 ) ;
-                break ;
+            case "btn_ten":
+                InitchapterView(10);
+                break;
         }
 
-        UnityTransformExtension . SetActive ( RootLevel , true ) ;
+        UnityTransformExtension.SetActive(RootLevel, true);
     }
 
     /// <summary>
@@ -172,42 +172,42 @@ public class SelectView : UIViewController
     /// arrow. A locked chapter shows the lock icon with no play button and no arrows. If level 1 is
     /// not found, nothing on the panel is updated.
     /// </summary>
-    private void InitchapterView ( int chapterNum )
+    private void InitchapterView(int chapterNum)
     {
-        var data = Gconfig . LevelCfg . mDataList . Find ( info => info . chapterId == chapterNum && info . id == 1 ) ;
-        chapterID = chapterNum ;
-        if ( data != null )
+        var data = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == chapterNum && info.id == 1);
+        chapterID = chapterNum;
+        if (data != null)
         {
-            levelCfg = data ;
-            txt_title . text = data . litleList [ 1 ] ;
-            txt_name . text = data . litleList [ 0 ] ;
+            levelCfg = data;
+            txt_title.text = data.litleList[1];
+            txt_name.text = data.litleList[0];
 
-            if ( chapterNum <= UserInfo . instance . GetChapterNum )
+            if (chapterNum <= UserInfo.instance.GetChapterNum)
             {
-                btn_Level . gameObject . SetActive ( true ) ;
-                img_icon . gameObject . SetActive ( false ) ;
-                btn_left . gameObject . SetActive ( false ) ;
-                btn_right . gameObject . SetActive ( true ) ;
+                btn_Level.gameObject.SetActive(true);
+                img_icon.gameObject.SetActive(false);
+                btn_left.gameObject.SetActive(false);
+                btn_right.gameObject.SetActive(true);
             }
             else
             {
-                img_icon . gameObject . SetActive ( true ) ;
-                SetSprite ( img_icon , "suo" ) ;
-                btn_Level . gameObject . SetActive ( false ) ;
-                btn_left . gameObject . SetActive ( false ) ;
-                btn_right . gameObject . SetActive ( false ) ;
+                img_icon.gameObject.SetActive(true);
+                SetSprite(img_icon, "suo");
+                btn_Level.gameObject.SetActive(false);
+                btn_left.gameObject.SetActive(false);
+                btn_right.gameObject.SetActive(false);
             }
         }
     }
 
-    private void ChapterDown ( GameObject obj )
+    private void ChapterDown(GameObject obj)
     {
-        obj . transform . localScale = new Vector3 ( 1.1f , 1.1f , 1f ) ;
+        obj.transform.localScale = new Vector3(1.1f, 1.1f, 1f);
     }
 
-    private void ChapterExit ( GameObject obj )
+    private void ChapterExit(GameObject obj)
     {
-        obj . transform . localScale = new Vector3 ( 1f , 1f , 1f ) ;
+        obj.transform.localScale = new Vector3(1f, 1f, 1f);
     }
 
     /// <summary>
@@ -215,90 +215,90 @@ public class SelectView : UIViewController
     /// the unlocked chapter, or when it is the unlocked chapter and the level id is at most
     /// GetLevelNum.
     /// </summary>
-    private void LeftClick ()
+    private void LeftClick()
     {
-        if ( levelCfg . id != 1 )
+        if (levelCfg.id != 1)
         {
-            var data = Gconfig . LevelCfg . mDataList . Find ( info => info . chapterId == levelCfg . chapterId && info . id == levelCfg . id - 1 ) ;
-            levelCfg = data ;
-            txt_title . text = data . litleList [ 1 ] ;
-            txt_name . text = data . litleList [ 0 ] ;
-            btn_Level . gameObject . SetActive ( true ) ;
+            var data = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == levelCfg.chapterId && info.id == levelCfg.id - 1);
+            levelCfg = data;
+            txt_title.text = data.litleList[1];
+            txt_name.text = data.litleList[0];
+            btn_Level.gameObject.SetActive(true);
 
-            if ( levelCfg . id == 1 ) btn_left . gameObject . SetActive ( false ) ;
-            if ( UserInfo . instance . GetChapterNum > chapterID )
+            if (levelCfg.id == 1) btn_left.gameObject.SetActive(false);
+            if (UserInfo.instance.GetChapterNum > chapterID)
             {
-                img_icon . gameObject . SetActive ( false ) ;
+                img_icon.gameObject.SetActive(false);
             }
-            else if ( UserInfo . instance . GetChapterNum == chapterID )
+            else if (UserInfo.instance.GetChapterNum == chapterID)
             {
-                if ( UserInfo . instance . GetLevelNum >= levelCfg . id )
+                if (UserInfo.instance.GetLevelNum >= levelCfg.id)
                 {
-                    img_icon . gameObject . SetActive ( false ) ;
+                    img_icon.gameObject.SetActive(false);
                 }
                 else
                 {
-                    img_icon . gameObject . SetActive ( true ) ;
-                    SetSprite ( img_icon , "suo" ) ;
-                    btn_Level . gameObject . SetActive ( false ) ;
+                    img_icon.gameObject.SetActive(true);
+                    SetSprite(img_icon, "suo");
+                    btn_Level.gameObject.SetActive(false);
                 }
             }
             else
             {
-                img_icon . gameObject . SetActive ( true ) ;
-                SetSprite ( img_icon , "suo" ) ;
-                btn_Level . gameObject . SetActive ( false ) ;
+                img_icon.gameObject.SetActive(true);
+                SetSprite(img_icon, "suo");
+                btn_Level.gameObject.SetActive(false);
             }
         }
 
-        btn_right . gameObject . SetActive ( true ) ;
+        btn_right.gameObject.SetActive(true);
     }
 
     /// <summary>
     /// Steps forward until the chapter's level_num is reached. The right arrow is hidden on the
     /// last level.
     /// </summary>
-    private void RightClick ()
+    private void RightClick()
     {
-        if ( levelCfg . id != Gconfig . ChapterCfgData ( chapterID ) . level_num )
+        if (levelCfg.id != Gconfig.ChapterCfgData(chapterID).level_num)
         {
-            var data = Gconfig . LevelCfg . mDataList . Find ( info => info . chapterId == levelCfg . chapterId && info . id == levelCfg . id + 1 ) ;
-            levelCfg = data ;
-            if ( levelCfg . id == Gconfig . ChapterCfgData ( chapterID ) . level_num ) btn_right . gameObject . SetActive ( false ) ;
-            btn_Level . gameObject . SetActive ( true ) ;
-            txt_title . text = data . litleList [ 1 ] ;
-            txt_name . text = data . litleList [ 0 ] ;
-            if ( UserInfo . instance . GetChapterNum > chapterID )
+            var data = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == levelCfg.chapterId && info.id == levelCfg.id + 1);
+            levelCfg = data;
+            if (levelCfg.id == Gconfig.ChapterCfgData(chapterID).level_num) btn_right.gameObject.SetActive(false);
+            btn_Level.gameObject.SetActive(true);
+            txt_title.text = data.litleList[1];
+            txt_name.text = data.litleList[0];
+            if (UserInfo.instance.GetChapterNum > chapterID)
             {
-                img_icon . gameObject . SetActive ( false ) ;
+                img_icon.gameObject.SetActive(false);
             }
-            else if ( UserInfo . instance . GetChapterNum == chapterID )
+            else if (UserInfo.instance.GetChapterNum == chapterID)
             {
-                if ( UserInfo . instance . GetLevelNum >= levelCfg . id )
+                if (UserInfo.instance.GetLevelNum >= levelCfg.id)
                 {
-                    img_icon . gameObject . SetActive ( false ) ;
+                    img_icon.gameObject.SetActive(false);
                 }
                 else
                 {
-                    img_icon . gameObject . SetActive ( true ) ;
-                    SetSprite ( img_icon , "suo" ) ;
-                    btn_Level . gameObject . SetActive ( false ) ;
+                    img_icon.gameObject.SetActive(true);
+                    SetSprite(img_icon, "suo");
+                    btn_Level.gameObject.SetActive(false);
                 }
             }
             else
             {
-                img_icon . gameObject . SetActive ( true ) ;
-                SetSprite ( img_icon , "suo" ) ;
-                btn_Level . gameObject . SetActive ( false ) ;
+                img_icon.gameObject.SetActive(true);
+                SetSprite(img_icon, "suo");
+                btn_Level.gameObject.SetActive(false);
             }
         }
 
-        btn_left . gameObject . SetActive ( true ) ;
+        btn_left.gameObject.SetActive(true);
     }
 
-    private void CloseClick ()
+    private void CloseClick()
     {
-        UnityTransformExtension . SetActive ( RootLevel , false ) ;
+        UnityTransformExtension.SetActive(RootLevel, false);
     }
 
     #region 关卡界面
@@ -308,55 +308,55 @@ public class SelectView : UIViewController
     /// and then restarts. It calls base.Hide directly so the override's success and resume logic is
     /// skipped.
     /// </summary>
-    private void LevelReturnClick ()
+    private void LevelReturnClick()
     {
-        isSuccful = false ;
-        UserInfo . instance . chapterNum = chapterID ;
-        UserInfo . instance . levelNum = levelCfg . id ;
-        UserInfo . instance . levelFailNum = 0 ;
-        UserInfo . instance . state = levelCfg . stimulant ? 1 : 0 ;
-        UserInfo . instance . Save () ;
+        isSuccful = false;
+        UserInfo.instance.chapterNum = chapterID;
+        UserInfo.instance.levelNum = levelCfg.id;
+        UserInfo.instance.levelFailNum = 0;
+        UserInfo.instance.state = levelCfg.stimulant ? 1 : 0;
+        UserInfo.instance.Save();
 
-        PlayerManager . Instance . GetGameInitData () ;
+        PlayerManager.Instance.GetGameInitData();
 
-        base . Hide () ;
+        base.Hide();
     }
 
     #endregion 关卡界面
 
-    protected override void OnEnable ()
+    protected override void OnEnable()
     {
-        base . OnEnable () ;
+        base.OnEnable();
 
-        AddListener < ShowSelectViewMsg > ( Show ) ;
+        AddListener<ShowSelectViewMsg>(Show);
 
-        AddButtonListener ( btn_left , LeftClick ) ;
-        AddButtonListener ( btn_right , RightClick ) ;
-        AddButtonListener ( btn_close , CloseClick ) ;
-        AddButtonListener ( btn_Level , LevelReturnClick ) ;
+        AddButtonListener(btn_left, LeftClick);
+        AddButtonListener(btn_right, RightClick);
+        AddButtonListener(btn_close, CloseClick);
+        AddButtonListener(btn_Level, LevelReturnClick);
 
-        foreach ( var item in btn_chapters )
+        foreach (var item in btn_chapters)
         {
-            EventTriggerListener . Get ( item . gameObject ) . onClick += ChapterClick ;
-            EventTriggerListener . Get ( item . gameObject ) . onDown += ChapterDown ;
-            EventTriggerListener . Get ( item . gameObject ) . onUp += ChapterExit ;
+            EventTriggerListener.Get(item.gameObject).onClick += ChapterClick;
+            EventTriggerListener.Get(item.gameObject).onDown += ChapterDown;
+            EventTriggerListener.Get(item.gameObject).onUp += ChapterExit;
         }
     }
 
-    protected override void OnDisable ()
+    protected override void OnDisable()
     {
-        base . OnDisable () ;
-        RemoveListener < ShowSelectViewMsg > ( Show ) ;
+        base.OnDisable();
+        RemoveListener<ShowSelectViewMsg>(Show);
 
-        RemoveButtonListener ( btn_left , LeftClick ) ;
-        RemoveButtonListener ( btn_right , RightClick ) ;
-        RemoveButtonListener ( btn_close , CloseClick ) ;
-        RemoveButtonListener ( btn_Level , LevelReturnClick ) ;
-        foreach ( var item in btn_chapters )
+        RemoveButtonListener(btn_left, LeftClick);
+        RemoveButtonListener(btn_right, RightClick);
+        RemoveButtonListener(btn_close, CloseClick);
+        RemoveButtonListener(btn_Level, LevelReturnClick);
+        foreach (var item in btn_chapters)
         {
-            EventTriggerListener . Get ( item . gameObject ) . onClick -= ChapterClick ;
-            EventTriggerListener . Get ( item . gameObject ) . onDown -= ChapterDown ;
-            EventTriggerListener . Get ( item . gameObject ) . onUp -= ChapterExit ;
+            EventTriggerListener.Get(item.gameObject).onClick -= ChapterClick;
+            EventTriggerListener.Get(item.gameObject).onDown -= ChapterDown;
+            EventTriggerListener.Get(item.gameObject).onUp -= ChapterExit;
         }
     }
 }
