@@ -86,7 +86,7 @@ public class SpriteFactory : MonoSingleton<SpriteFactory>
     /// <returns> 图片对象 </returns>
     public Sprite GetFindSpriteByName(string fileName)
     {
-        Sprite sprite = null; ;
+        Sprite sprite = null;
         // Every bundle in UIABNames is loaded. If several contain the name, the last one checked
         // wins.
         GameManager.UIABNames.ForEach(uiABName =>

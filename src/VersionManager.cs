@@ -197,7 +197,7 @@ public class VersionManager : UIViewController
 	void DownloadVersion(string url, string filename)
 	{
 		// Keeps the screen on so the download is not interrupted by sleep.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		string versionFilePathname = versionFilePath + "/" + filename;
 		if (File.Exists(versionFilePathname))
@@ -338,7 +338,7 @@ public class VersionManager : UIViewController
 
 	void InitApp()
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		GameTool.SetScreenAutoRotation();
 
 		downloadRoot.SetActive(true);
