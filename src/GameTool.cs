@@ -282,13 +282,12 @@ public static class GameTool
         string remainTimeStr;
 
 
-        // Subtract in seconds and widen to long before scaling: a TimeSpan tick is 100 ns, so
-        // multiplying by 10,000,000 turns seconds into ticks. For example, 3725 seconds left gives
-        // "01:02:05", or "1小时02分05秒" in Chinese mode.
+        // Subtract in seconds and widen to long before scaling to ticks. For example, 3725
+        // seconds left gives "01:02:05", or "1小时02分05秒" in Chinese mode.
         long TimeRemain = timeStampTarget - timeStampNow;
         if (TimeRemain > 0)
         {
-            TimeRemain *= 10000000;
+            TimeRemain *= TimeSpan.TicksPerSecond;
             TimeSpan span = new TimeSpan(TimeRemain);
 
             // A day or more shows only the whole day count. 90000 seconds gives "1天", and the
@@ -330,7 +329,7 @@ public static class GameTool
         long TimeRemain = timeStampTarget - timeStampNow;
         if (TimeRemain > 0)
         {
-            TimeRemain *= 10000000;
+            TimeRemain *= TimeSpan.TicksPerSecond;
             TimeSpan span = new TimeSpan(TimeRemain);
 
             if (span.Days >= 1)
@@ -874,8 +873,6 @@ public static class GameTool
         WWW www = new WWW(path);
         yield return www;
         Debuger.Log("LoadImage1");
-
-        string ids = www.text;
 
         Texture2D texture = www.texture;
 

@@ -386,16 +386,15 @@ public static class Utils
     /// </summary>
     public static string GetFileSize(long size)
     {
-        double m_strSize = 1024;
-        long FactSize = size;
-        if (size < m_strSize)
+        double unitSize = 1024;
+        if (size < unitSize)
         {
-            return FactSize + "B";
+            return size + "B";
         }
-        else if (size < Math.Pow(m_strSize, 2))  return (size / m_strSize).ToString("f1") + "KB";
-        else if (size < Math.Pow(m_strSize, 3))  return (size / Math.Pow(m_strSize, 2)).ToString("f1") + "MB";
-        else if (size < Math.Pow(m_strSize, 4)) return (size / Math.Pow(m_strSize, 3)).ToString("f1") + "GB";
-        else return (size / Math.Pow(m_strSize, 4)).ToString("f1") + "TB";
+        else if (size < Math.Pow(unitSize, 2))  return (size / unitSize).ToString("f1") + "KB";
+        else if (size < Math.Pow(unitSize, 3))  return (size / Math.Pow(unitSize, 2)).ToString("f1") + "MB";
+        else if (size < Math.Pow(unitSize, 4)) return (size / Math.Pow(unitSize, 3)).ToString("f1") + "GB";
+        else return (size / Math.Pow(unitSize, 4)).ToString("f1") + "TB";
     }
 
 
@@ -409,13 +408,12 @@ public static class Utils
         DateTime _currentDate = new DateTime(now.Year, now.Month, now.Day);
 
         // Days until the next Sunday, 0 if today is Sunday, e.g. Wednesday (3) gives 4.
-        int weekNow = (int)now.DayOfWeek - 0;
+        int weekNow = (int)now.DayOfWeek;
         if (weekNow != 0)
             weekNow = 7 - weekNow;
-        int daySpan = weekNow;
 
         // Local midnight of that Sunday plus 21 hours, so 21:00 local time.
-        return DateTimeToTimestamp(_currentDate.AddDays(daySpan)) + 3600 * 21;
+        return DateTimeToTimestamp(_currentDate.AddDays(weekNow)) + 3600 * 21;
     }
 
     public static int getNightTimeSape(int datatime)
@@ -446,8 +444,7 @@ public static class Utils
     {
         // The epoch is shifted to local time, so timestamps are read against the local clock.
         DateTime dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        // One second is 10,000,000 ticks.
-        long lTime = timestamp * 10000000;
+        long lTime = timestamp * TimeSpan.TicksPerSecond;
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime targetDt = dateTimeStart.Add(toNow);
         return targetDt;
