@@ -27,9 +27,9 @@ public class EasySerializer
             SetEnvironmentVariables();
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Binder = new VersionDeserializationBinder();
-            object obj2 = binaryFormatter.Deserialize(memoryStream);
+            object obj = binaryFormatter.Deserialize(memoryStream);
             memoryStream.Close();
-            return obj2;
+            return obj;
         }
 
     }

@@ -13,7 +13,7 @@ public class ToastView : UIView
     public Button btn_close;
 
     private RectTransform _rt;
-    private Tweener tweener0;
+    private Tweener tweener;
 
     private RectTransform rt
     {
@@ -113,8 +113,8 @@ public class ToastView : UIView
     protected override void OnDisable()
     {
         base.OnDisable();
-        // tweener0 is never assigned in this class.
-        tweener0.Complete(true);
+        // tweener is never assigned in this class.
+        tweener.Complete(true);
         RemoveButtonListener(btn_close, CloseClick);
     }
 }
