@@ -356,8 +356,6 @@ public class Common
 
     public static IEnumerator GetStreamingAssetConfigString(string configName, Action<string> onDone)
     {
-        string filePath = GetStreamingAssetConfigPath(configName);
-
         AndroidJavaObject jo = new AndroidJavaClass("com.lanroro.libs.Utils").CallStatic<AndroidJavaObject>("GetAssetFile", configName, activity);
         if (jo != null)
         {

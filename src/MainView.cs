@@ -213,7 +213,6 @@ public class MainView : CoreFramework.UIView
         float y = UIRect.transform.position.y + UIRect.rect.yMin;
         tex.ReadPixels(new Rect(x, y, w, h), 0, 0);
         tex.Apply();
-        var bytes = tex.EncodeToPNG();
         Sprite sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
         
         PlayerManager.Instance.CloseLevelAndReset();

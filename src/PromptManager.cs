@@ -75,8 +75,6 @@ public class PromptManager : MonoSingleton<PromptManager> {
     }
 
     void Show(string str, string desc, string tip, System.Action ok = null, System.Action cancel = null, PromptView.TG tg = null, float timeout = -1, PROMPT_TYPE type = PROMPT_TYPE.landscape, int fontSize = 45, TextAnchor textAlignment = TextAnchor.MiddleCenter) {
-        // This data object is only constructed; it is never stored or queued.
-        ShowData _ShowData = new ShowData(str, desc, tip, ok, cancel, tg, timeout, type);
         currentView = GetView(type);
         currentView.Show(str, ok, cancel, timeout, fontSize, textAlignment);
     }

@@ -222,7 +222,6 @@ public class TestUnity :MonoSingleton<TestUnity>
         for (int i = 0; i < files.Count; i++) {
             string file = files[i];
             //过滤文件后缀
-            string ext = Path.GetExtension(file);
             
             // Only .meta is filtered during the scan, so .DS_Store is dropped here.
             if (file.EndsWith(".meta") || file.Contains(".DS_Store")) continue;

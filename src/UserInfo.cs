@@ -4,7 +4,6 @@ using CoreFramework;
 using Configs;
 using UnityEngine;
 using LitJson;
-using static Utils;
 
 /// <summary>
 /// Player progress and owned pots, stored as JSON in PlayerPrefs under "UserInfo".
@@ -62,7 +61,6 @@ public class UserInfo : Model
         {
             GetLevelNum = levelNum;
         }
-        string listStr = JsonUtility.ToJson(new SerializationList<PotInfo>(UserInfo.instance.potInfoList));
         string jsonString = JsonUtility.ToJson(UserInfo.instance);
         PlayerPrefs.SetString("UserInfo", jsonString);
     }
