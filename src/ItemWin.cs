@@ -15,14 +15,14 @@ public class ItemWin : CoreFramework.UIView
     }
 
     /// <summary>
-    /// On a watched rewarded ad: state becomes 2, it is saved, then game data reloads. A failure
+    /// On a watched rewarded ad: state becomes stimulateBack, it is saved, then game data reloads. A failure
     /// only shows the SDK message as a toast.
     /// </summary>
     public void YesClick()
     {
         
         MonoSingleton<SdkDouYinManager>.Instance.ShowRewardAd(() => {
-            UserInfo.instance.state = 2;
+            UserInfo.instance.state = (int)LevelState.stimulateBack;
             UserInfo.instance.Save();
             PlayerManager.Instance.GetGameInitData();
         },FailCall);

@@ -49,7 +49,7 @@ public class MainView : CoreFramework.UIView
     {
         this.chapterCfgData = Gconfig.ChapterCfgData(UserInfo.instance.chapterNum);
         this.levelCfgData = Gconfig.LevelCfg.mDataList.Find((LevelCfgData info) => info.chapterId == chapterCfgData.id&&info.id == UserInfo.instance.levelNum);
-        this.levelPropertyCfgData = Gconfig.LevelPropertyCfgData(UserInfo.instance.state == 0 ? 1 : 2);
+        this.levelPropertyCfgData = Gconfig.LevelPropertyCfgData(UserInfo.instance.state == (int)LevelState.normal ? 1 : 2);
         this.btn_out.transform.DOLocalMoveX(740, 1.5f);
         if (chapterCfgData.id == 7 || chapterCfgData.id == 10)
         {
@@ -229,7 +229,7 @@ public class MainView : CoreFramework.UIView
             this.SaveChap();
         }else if (PlayerManager.Instance.levelState == LevelState.stimulateBack)
         {
-            UserInfo.instance.state = 2;
+            UserInfo.instance.state = (int)LevelState.stimulateBack;
             UserInfo.instance.Save();
         }
         else
@@ -259,7 +259,7 @@ public class MainView : CoreFramework.UIView
             UserInfo.instance.levelNum++;
         }
         UserInfo.instance.levelFailNum = 0;
-        UserInfo.instance.state = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == UserInfo.instance.chapterNum && info.id == UserInfo.instance.levelNum).stimulant==true?1:0;
+        UserInfo.instance.state = Gconfig.LevelCfg.mDataList.Find(info => info.chapterId == UserInfo.instance.chapterNum && info.id == UserInfo.instance.levelNum).stimulant==true?(int)LevelState.stimulateFront:(int)LevelState.normal;
         UserInfo.instance.Save();
     }
 

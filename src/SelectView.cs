@@ -314,7 +314,7 @@ public class SelectView : UIViewController
         UserInfo.instance.chapterNum = chapterID;
         UserInfo.instance.levelNum = levelCfg.id;
         UserInfo.instance.levelFailNum = 0;
-        UserInfo.instance.state = levelCfg.stimulant ? 1 : 0;
+        UserInfo.instance.state = levelCfg.stimulant ? (int)LevelState.stimulateFront : (int)LevelState.normal;
         UserInfo.instance.Save();
 
         PlayerManager.Instance.GetGameInitData();

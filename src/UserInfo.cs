@@ -77,7 +77,7 @@ public class UserInfo : Model
             UserInfo userInfo = new UserInfo();
             userInfo.chapterNum = 1;
             userInfo.levelNum = 1;
-            userInfo.state = 0;
+            userInfo.state = (int)LevelState.normal;
             userInfo.GetChapterNum = userInfo.chapterNum;
             userInfo.GetLevelNum = userInfo.levelNum;
             if (userInfo.potInfoList.Count <= 0)
