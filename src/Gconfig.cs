@@ -40,9 +40,6 @@ public class Gconfig{
         {
 			if(_config==null)
 			{
-				_config = new Gconfig();
-				// The freshly constructed instance is replaced by the parsed one; only the parsed
-				// object is used.
 				_config = JsonUtility.FromJson<Gconfig> (Resources.Load("config").ToString());
 				for(int i=0;i<_config.configsArray.Length;i++)
 				{

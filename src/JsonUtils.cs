@@ -52,7 +52,7 @@ public class JsonUtils
     public static int ParseJsonToInt(JsonData jd) {
         if (jd == null)
             return 0;
-        return int.Parse((jd).ToString());
+        return int.Parse(jd.ToString());
     }
     public static float ParseJsonToFloat(JsonData jd) {
         if (jd == null)

@@ -115,8 +115,8 @@ public class PotModel : Model
             return missionPot;
         }
 
-        int ss = UnityEngine.Random.Range(0, potList.Count);
-        PotModel pot = potList[ss];
+        int randomIndex = UnityEngine.Random.Range(0, potList.Count);
+        PotModel pot = potList[randomIndex];
         int potId = pot.cfg.id;
         ClearMission();
         All.ForEach(item =>
