@@ -15,8 +15,8 @@ public class ItemWin : CoreFramework.UIView
     }
 
     /// <summary>
-    /// On a watched rewarded ad: state becomes stimulateBack, it is saved, then game data reloads. A failure
-    /// only shows the SDK message as a toast.
+    /// On a watched rewarded ad: state becomes stimulateBack, it is saved, then game data reloads.
+    /// A failure only shows the SDK message as a toast.
     /// </summary>
     public void YesClick()
     {
